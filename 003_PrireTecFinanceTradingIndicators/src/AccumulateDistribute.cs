@@ -1,0 +1,220 @@
+using System;
+using System.Web;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+
+//Implementation of the WebService class.
+namespace PrireTec.Finance.Trading.Indicators
+{
+  /// <summary>
+  /// Web service facade; every web method forwards to the private implementation class, which holds
+  /// the arithmetic and the argument checks.
+  /// </summary>
+  [WebService(Namespace="http://tradingindicators.example/webservices")]
+  public class AccumulateDistribute : System.Web.Services.WebService
+  {
+    private AccumulateDistributeImplementation reference = null; //Reference to the actual xml web service implementation.
+
+    public AccumulateDistribute()
+    {
+      //DONOT remove the following check.  The only class that should be instantiating this is the ASP.NET Web Service runtime.
+      if (HttpContext.Current == null || Context == null || Application == null)
+        throw new Exception("You may only instantiate this class to be used as an XML Web service. Please refer to the enclosed product documentation on how to use XML Web services.");
+      // The implementation keeps no state, so one instance per service object is enough.
+      reference = new AccumulateDistributeImplementation();
+    }
+    
+
+    [WebMethod(EnableSession=false)]
+    public double AccumulationDistribution(double high, double low, double volume)
+    {
+      return reference.accumulationDistribution(high,low,volume);
+    }
+
+    [WebMethod(EnableSession=false)]
+    public double AccumulationDistributionPeriod(double[] highs, double[] lows, double[] volume)
+    {
+      return reference.accumulationDistributionPeriod(highs, lows, volume);
+    }
+    
+    [WebMethod(EnableSession=false)]
+    public double ChaikinOscillator(double[] high, double[] low, double[] volume, double smoothingFactor)
+    {
+      return reference.chaikinOscillator(high,low,volume,smoothingFactor);
+    }
+
+    [WebMethod(EnableSession=false)]
+    public double ChaikinMoneyFlow(double [] high, double [] low, double [] closing, double [] volume)
+    {
+      return reference.chaikinMoneyFlow(high,low,closing,volume);
+    }
+
+  //Implementation class.
+  private class AccumulateDistributeImplementation
+  {
+    /// <summary>
+    /// Returns (high-low)*volume/high. Example: high 10, low 8, volume 100 gives 2*100/10 = 20.
+    /// Only negative inputs are rejected, so a high of zero divides by zero and yields infinity or
+    /// NaN rather than an exception.
+    /// </summary>
+    public virtual double accumulationDistribution(double high, double low, double volume)
+    {
+      if (high<0 || low<0 || volume<0)
+        throw new System.ArgumentException("Each of the three parameters high, low, volume must be strictly positive.");
+      else
+        return (((high-low)*volume)/high);
+    }
+    
+    /// <summary>
+    /// Arrays must be equal in length and hold no negative element. A null array throws
+    /// NullReferenceException at the length check, not ArgumentException.
+    /// </summary>
+    public virtual double accumulationDistributionPeriod(double[] highs, double[] lows, double[] volume)
+    {
+      if ((highs.Length!=lows.Length) || (lows.Length!=volume.Length))
+        throw new System.ArgumentException("The three arrays highs, lows, volume must have the same length.");
+      for (int i=0; i<highs.Length; i++)
+        if (highs[i]<0)
+          throw new System.ArgumentException("An element of the highs array is a strictly negative number.");
+      for (int j=0; j<lows.Length; j++)
+        if (lows[j]<0)
+          throw new System.ArgumentException("An element of the lows array is a strictly negative number.");
+      for (int k=0; k<volume.Length; k++)
+        if (volume[k]<0)
+          throw new System.ArgumentException("An element of the volume array is a strictly negative number.");
+      double maxHigh = 0;
+      double minLow = 0;
+      double totalVolume = 0;
+      // Each pass overwrites maxHigh, so it ends as the larger of the last two highs only, not the
+      // period maximum. With fewer than two elements the loop does not run and maxHigh stays 0.
+      for (int w=0; w<highs.Length-1; w++)
+        maxHigh=System.Math.Max(highs[w],highs[w+1]);
+      // Likewise minLow ends as the smaller of the last two lows, or 0 when the arrays hold fewer
+      // than two elements.
+      for (int x=0; x<lows.Length-1; x++)
+        minLow=System.Math.Min(lows[x],lows[x+1]);
+      for (int y=0; y<volume.Length; y++)
+        totalVolume+=volume[y];
+      // Arguments go in as (minLow, maxHigh), so minLow fills the high slot. Example: maxHigh 12,
+      // minLow 8, volume 100 gives (8-12)*100/8 = -50.
+      double u = this.accumulationDistribution(minLow,maxHigh,totalVolume);
+      return u; 
+    }
+
+    public virtual double accumulationDistributionChange(double yesterdaysValue, double todaysValue)
+    {
+      return (todaysValue-yesterdaysValue);
+    }
+
+    public virtual double accumulationDistributionPeriodChange(double previousPeriodsValue, double latestPeriodsValue)
+    {
+      return (latestPeriodsValue-previousPeriodsValue);
+    }
+      
+    /// <summary>
+    /// Needs at least 10 elements in each array; shorter input throws IndexOutOfRangeException from
+    /// the copy loops. Only the first 3 and first 10 entries are read; later ones are ignored.
+    /// </summary>
+    public virtual double chaikinOscillator(double[] high, double[] low, double[] volume, double smoothingFactor)
+    {
+      if ((high.Length!=low.Length) || (low.Length!=volume.Length))
+        throw new System.ArgumentException("The three arrays high, low, volume must has the same length");
+      if (smoothingFactor<0 || smoothingFactor>1)
+        throw new System.ArgumentException("The value given for the smoothing factor must lie within the closed interval [0,1].");
+      
+      double[] highs = new double[3];
+      double[] lows = new double[3];
+      double[] vols = new double[3];
+      for (int i=0; i<3; i++)
+      {
+        highs[i]=high[i];
+        lows[i]=low[i];
+        vols[i]=volume[i];
+      }
+      double[] hi = new double[10];
+      double[] lo = new double[10];
+      double[] vo = new double[10];
+      for (int i=0; i<10; i++)
+      {
+        hi[i]=high[i];
+        lo[i]=low[i];
+        vo[i]=volume[i];
+      }
+      double[] adPer = new double[10];
+      double[] adPeriodVals = new double[3];
+      for (int i=0;i<3;i++)
+	    	adPeriodVals[i]=this.accumulationDistribution(highs[i], lows[i], vols[i]);
+    	for (int i=0;i<10;i++)
+	    	adPer[i]=this.accumulationDistribution(hi[i],lo[i],vo[i]);
+	    
+	    // Returns the weighted average of the first 3 daily values minus that of the first 10,
+	    // both with the same smoothing factor.
+	    double val = (this.exponentiallyWeightedMovingAverage(adPeriodVals,smoothingFactor)-this.exponentiallyWeightedMovingAverage(adPer,smoothingFactor));
+    	return val;
+    }
+
+    /// <summary>
+    /// Each day's flow is ((close-low)-(high-close))/(high-low)*volume; the result is total flow
+    /// over total volume. Example: high 10, low 8, close 9.5, volume 100 gives (1.5-0.5)/2*100 =
+    /// 50, so a CMF of 0.5.
+    /// </summary>
+    public virtual double chaikinMoneyFlow(double [] high, double [] low, double [] close, double [] volume)
+    {
+      if ((high.Length!=low.Length) || (low.Length!=close.Length) || (close.Length!=volume.Length))
+        throw new System.ArgumentException("The three arrays high, low, close, volume do not have the same length");
+      for(int i=0; i<high.Length; i++)
+        if (high[i]<0)
+          throw new System.ArgumentException("An element of the highs array is a strictly negative number.");
+      for(int i=0; i<low.Length; i++)
+        if (low[i]<0)
+          throw new System.ArgumentException("An element of the lows array is a strictly negative number.");
+      for(int i=0; i<close.Length; i++)
+        if (close[i]<0)
+          throw new System.ArgumentException("An element of the close array is a strictly negative number.");
+      for(int i=0; i<volume.Length; i++)
+        if (volume[i]<0)
+          throw new System.ArgumentException("An element of the volume array is a strictly negative number.");
+
+      double[] moneyFlows = new double[high.Length];
+      for (int i=0; i<high.Length; i++)
+      {
+        // A day with high equal to low divides by zero, making the whole sum NaN or infinite.
+        moneyFlows[i] = ((close[i]-low[i]-(high[i]-close[i]))/(high[i]-low[i])*volume[i]);
+      }
+      double totalMoneyFlows = 0;
+      double totalVolume = 0;
+      for (int i=0; i<high.Length; i++)
+      {
+        totalMoneyFlows += moneyFlows[i];
+        totalVolume += volume[i];
+      }
+      // Zero total volume, or empty arrays, give NaN.
+      double cmf = totalMoneyFlows/totalVolume;
+      return cmf; 
+    }
+
+    /// <summary>
+    /// Sums a*(1-a)^i*x[n-1-i], so the last element weighs most and weights are not normalised.
+    /// Example: a 0.5 on {2,4} gives 0.5*4 + 0.25*2 = 2.5.
+    /// </summary>
+    private double exponentiallyWeightedMovingAverage(double [] timeSeries, double smoothingFactor)
+    {
+      // The length is read before the null test, so a null array throws NullReferenceException
+      // here.
+      if (timeSeries.Length==0 || timeSeries==null)
+        throw new System.ArgumentException("The timeSeries array is empty.");
+      if (smoothingFactor<0 || smoothingFactor>1) 
+        throw new System.ArgumentException("The smoothing factor does not lie in the closed range [0.1].");
+      double val = 0;
+      for (int i=0; i<timeSeries.Length; i++)
+      {
+        val += (smoothingFactor*(double)System.Math.Pow((1-smoothingFactor),i)*timeSeries[(timeSeries.Length-1)-i]);
+      }
+      return (val);
+  
+    }
+      
+  }
+  }
+
+}
