@@ -312,12 +312,10 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				if (yesterdaysClose < 0)
 					throw new ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
 					
-				double plus = minusDirectionalMovement(todaysHigh, todaysLow, yesterdaysHigh, yesterdaysLow, yesterdaysClose);
-				double minus = plusDirectionalMovement(todaysHigh, todaysLow, yesterdaysHigh, yesterdaysLow, yesterdaysClose);
-				double a = plus;
-				minus = a;
+				double plus = plusDirectionalMovement(todaysHigh, todaysLow, yesterdaysHigh, yesterdaysLow, yesterdaysClose);
+				double minus = minusDirectionalMovement(todaysHigh, todaysLow, yesterdaysHigh, yesterdaysLow, yesterdaysClose);
 				
-				return (a / (minus + plus)) * 100.0;				
+				return ((plus - minus) / (plus + minus)) * 100.0;				
 			}
 			
 			/// <summary>

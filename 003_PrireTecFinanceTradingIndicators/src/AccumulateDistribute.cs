@@ -95,9 +95,8 @@ namespace PrireTec.Finance.Trading.Indicators
         minLow=System.Math.Min(lows[x],lows[x+1]);
       for (int y=0; y<volume.Length; y++)
         totalVolume+=volume[y];
-      // Arguments go in as (minLow, maxHigh), so minLow fills the high slot. Example: maxHigh 12,
-      // minLow 8, volume 100 gives (8-12)*100/8 = -50.
-      double u = this.accumulationDistribution(minLow,maxHigh,totalVolume);
+      // Example: maxHigh 12, minLow 8, volume 100 gives (12-8)*100/12 = 33.33.
+      double u = this.accumulationDistribution(maxHigh,minLow,totalVolume);
       return u; 
     }
 

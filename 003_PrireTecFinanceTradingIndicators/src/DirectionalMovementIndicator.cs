@@ -37,7 +37,7 @@ namespace PrireTec.Finance.Trading.Indicators {
       return reference.positiveDirectionalMovement(todaysHigh,todaysLow,yesterdaysHigh,yesterdaysLow);
     }
     
-    [WebMethod(EnableSession=false)]
+    [WebMethod(EnableSession=false, MessageName="MinusDirectionalMovementHighLow")]
     public double MinusDirectionalMovement(double todaysHigh, double todaysLow, double yesterdaysHigh, double yesterdaysLow)
     {
       return reference.minusDirectionalMovement(todaysHigh,todaysLow,yesterdaysHigh,yesterdaysLow);
@@ -369,31 +369,31 @@ namespace PrireTec.Finance.Trading.Indicators {
       
       if(method==1)
 	    {
-	   		maOfPdi = movingAverage.simpleMovingAverage(dmp);
-	    	maOfMdi = movingAverage.simpleMovingAverage(dmn);
-	    	maOfPdiMinus1 = movingAverage.simpleMovingAverage(dmpMinus1);
-	    	maOfMdiMinus1 = movingAverage.simpleMovingAverage(dmnMinus1);
+	   		maOfPdi = movingAverage.SimpleMovingAverage(dmp);
+	    	maOfMdi = movingAverage.SimpleMovingAverage(dmn);
+	    	maOfPdiMinus1 = movingAverage.SimpleMovingAverage(dmpMinus1);
+	    	maOfMdiMinus1 = movingAverage.SimpleMovingAverage(dmnMinus1);
 	    }
       else if (method==2)
 	    {
-	    	maOfPdi = movingAverage.geometricMovingAverage(dmp);
-	    	maOfMdi = movingAverage.geometricMovingAverage(dmn);
-	    	maOfPdiMinus1 = movingAverage.geometricMovingAverage(dmpMinus1);
-	    	maOfMdiMinus1 = movingAverage.geometricMovingAverage(dmnMinus1);
+	    	maOfPdi = movingAverage.GeometricMovingAverage(dmp);
+	    	maOfMdi = movingAverage.GeometricMovingAverage(dmn);
+	    	maOfPdiMinus1 = movingAverage.GeometricMovingAverage(dmpMinus1);
+	    	maOfMdiMinus1 = movingAverage.GeometricMovingAverage(dmnMinus1);
 	    }
       else if (method==3)
 	    {
-	    	maOfPdi = movingAverage.linearlyWeightedMovingAverage(dmp);
-	    	maOfMdi = movingAverage.linearlyWeightedMovingAverage(dmn);
-	    	maOfPdiMinus1 = movingAverage.linearlyWeightedMovingAverage(dmpMinus1);
-	    	maOfMdiMinus1 = movingAverage.linearlyWeightedMovingAverage(dmnMinus1);
+	    	maOfPdi = movingAverage.LinearlyWeightedMovingAverage(dmp);
+	    	maOfMdi = movingAverage.LinearlyWeightedMovingAverage(dmn);
+	    	maOfPdiMinus1 = movingAverage.LinearlyWeightedMovingAverage(dmpMinus1);
+	    	maOfMdiMinus1 = movingAverage.LinearlyWeightedMovingAverage(dmnMinus1);
 	    }
       else if ( method==4)
 	    {
-	    	maOfPdi = movingAverage.exponentiallyWeightedMovingAverage(dmp,0.5);
-	    	maOfMdi = movingAverage.exponentiallyWeightedMovingAverage(dmn,0.5);
-	    	maOfPdiMinus1 = movingAverage.exponentiallyWeightedMovingAverage(dmpMinus1,0.5);
-	    	maOfMdiMinus1 = movingAverage.exponentiallyWeightedMovingAverage(dmnMinus1,0.5);
+	    	maOfPdi = movingAverage.ExponentiallyWeightedMovingAverage(dmp,0.5);
+	    	maOfMdi = movingAverage.ExponentiallyWeightedMovingAverage(dmn,0.5);
+	    	maOfPdiMinus1 = movingAverage.ExponentiallyWeightedMovingAverage(dmpMinus1,0.5);
+	    	maOfMdiMinus1 = movingAverage.ExponentiallyWeightedMovingAverage(dmnMinus1,0.5);
 	    }    
       else
         throw new ArgumentException("The method parameter must take one of the parameters 1, 2, 3, 4.");

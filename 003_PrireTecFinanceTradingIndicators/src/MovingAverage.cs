@@ -268,58 +268,56 @@ namespace PrireTec.Finance.Trading.Indicators {
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/SimpleMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double simpleMovingAverage (double[] historicalPrice) {
-			// The operation names must match the WebMethod names of MovingAverage, or the SOAP
-			// call fails at run time.
+		public double SimpleMovingAverage (double[] historicalPrice) {
 			object[] results = this.Invoke("SimpleMovingAverage", new object[] {
 				historicalPrice});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/MedianMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double medianMovingAverage (double[] historicalHigh, double[] historicalLow) {
+		public double MedianMovingAverage (double[] historicalHigh, double[] historicalLow) {
 			object[] results = this.Invoke("MedianMovingAverage", new object[] {
 				historicalHigh, historicalLow});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/GeometricMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double geometricMovingAverage (double[] historicalValue) {
+		public double GeometricMovingAverage (double[] historicalValue) {
 			object[] results = this.Invoke("GeometricMovingAverage", new object[] {
 				historicalValue});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/WeightedxDayMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double weightedxDayMovingAverage (double[] historicalPrices, double[] weights) {
+		public double WeightedxDayMovingAverage (double[] historicalPrices, double[] weights) {
 			object[] results = this.Invoke("WeightedxDayMovingAverage", new object[] {
 				historicalPrices, weights});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/LinearlyWeightedMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double linearlyWeightedMovingAverage (double[] priceSeries) {
+		public double LinearlyWeightedMovingAverage (double[] priceSeries) {
 			object[] results = this.Invoke("LinearlyWeightedMovingAverage", new object[] {
 				priceSeries});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/ExponentiallyWeightedMovingAverage", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double exponentiallyWeightedMovingAverage (double[] timeSeries, double smoothingFactor) {
+		public double ExponentiallyWeightedMovingAverage (double[] timeSeries, double smoothingFactor) {
 			object[] results = this.Invoke("ExponentiallyWeightedMovingAverage", new object[] {
 				timeSeries, smoothingFactor});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/Kairi", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public double kairi (double movingAverage, double price) {
+		public double Kairi (double movingAverage, double price) {
 			object[] results = this.Invoke("Kairi", new object[] {
 				movingAverage, price});
 			return ((double)(results[0]));
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://components.example/webservices/SimpleCrossingSignal", RequestNamespace="http://components.example/webservices", ResponseNamespace="http://components.example/webservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-		public int simpleCrossingSignal (double lastShortMA, double previousShortMA, double lastLongMA, double previousLongMA) {
+		public int SimpleCrossingSignal (double lastShortMA, double previousShortMA, double lastLongMA, double previousLongMA) {
 			object[] results = this.Invoke("SimpleCrossingSignal", new object[] {
 				lastShortMA, previousShortMA, lastLongMA, previousLongMA});
 			// The response arrives as object[]; the cast must match the server return type, int

@@ -124,13 +124,13 @@ namespace PrireTec.Finance.Trading.Indicators {
 					movingaverage = createMovingAverageInstance();
 
 				if (method==1)
-					return movingaverage.simpleMovingAverage (fast_stochastic);
+					return movingaverage.SimpleMovingAverage (fast_stochastic);
 				else if (method==2)
-					return movingaverage.geometricMovingAverage (fast_stochastic);
+					return movingaverage.GeometricMovingAverage (fast_stochastic);
 				else if (method==3)
-					return movingaverage.linearlyWeightedMovingAverage (fast_stochastic);
+					return movingaverage.LinearlyWeightedMovingAverage (fast_stochastic);
 				else if (method==4)
-					return movingaverage.exponentiallyWeightedMovingAverage (fast_stochastic,.5);
+					return movingaverage.ExponentiallyWeightedMovingAverage (fast_stochastic,.5);
 				else
 					throw new System.ArgumentException("The `method' parameter must be one of 1,2,3,4");
 			}

@@ -137,11 +137,10 @@ namespace PrireTec.Finance.Trading.Indicators
 			        double [] returnDuringithPeriod = new double[assetPrices.Length - 1];
 			        int i;			
            
-			        // These are plain price ratios, not logarithms, and each newer price is
-			        // divided by the price one step later in the array. A zero later price gives
-			        // Infinity.
+			        // Each return is the logarithm of a price divided by the price one step later in
+			        // the array. A zero later price gives Infinity.
 			        for (i = 0; i < assetPrices.Length - 1; i++)
-				        returnDuringithPeriod[i] = assetPrices[i]/assetPrices[i + 1];
+				        returnDuringithPeriod[i] = Math.Log(assetPrices[i]/assetPrices[i + 1]);
 
 			        for (i = 0; i < returnDuringithPeriod.Length; i++)
 				        sum += returnDuringithPeriod[i];
@@ -151,8 +150,8 @@ namespace PrireTec.Finance.Trading.Indicators
 			        for(int j = 0; j < returnDuringithPeriod.Length; j++)
 				        sum1 +=  Math.Pow(returnDuringithPeriod[j] - av, 2);
 
-			        // Uses the sample standard deviation with an n - 1 divisor, e.g. ratios {1.1,
-			        // 0.9} have a mean of 1.0 and give sqrt(0.02 / 1) ≈ 0.141. The result is not
+			        // Uses the sample standard deviation with an n - 1 divisor, e.g. returns {0.1,
+			        // -0.1} have a mean of 0 and give sqrt(0.02 / 1) ≈ 0.141. The result is not
 			        // annualised.
 			        c = Math.Sqrt(1/((double)returnDuringithPeriod.Length - 1)*sum1); 
             

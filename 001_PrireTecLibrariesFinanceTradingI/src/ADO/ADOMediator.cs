@@ -14,7 +14,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 		private System.Data.IDbConnection inputConnection = null;
 		private System.Data.IDbConnection outputConnection = null;
 		private System.Object reference = null;
-		private System.Type[] classLibraryTypes = new System.Type[] { typeof(PrireTec.Libraries.Finance.Trading.Indicators.AccumulateDistribute), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Aroon), typeof(PrireTec.Libraries.Finance.Trading.Indicators.BollingerBands), typeof(PrireTec.Libraries.Finance.Trading.Indicators.DirectionalMovementIndicator), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Filters), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MarketStrength), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MeanReversion), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MovingAverage), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Oscillators) };
+		private System.Type[] classLibraryTypes = new System.Type[] { typeof(PrireTec.Libraries.Finance.Trading.Indicators.AccumulateDistribute), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Aroon), typeof(PrireTec.Libraries.Finance.Trading.Indicators.BollingerBands), typeof(PrireTec.Libraries.Finance.Trading.Indicators.DirectionalMovementIndicator), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Filters), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MarketStrength), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MeanReversion), typeof(PrireTec.Libraries.Finance.Trading.Indicators.MovingAverage), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Oscillators), typeof(PrireTec.Libraries.Finance.Trading.Indicators.Stochastics) };
         private System.Reflection.MethodInfo[] sortedMethods = null;
 
 		/// <summary>Deals with the sorting of the reflected methods.</summary>
@@ -792,7 +792,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 			int[] colIndArray = (int[]) allIndexArrayList.ToArray(typeof(int));
 
 			//Identify the method in the object.
-			System.Reflection.MethodInfo method = identifyMethod(methodName, noCols);
+			System.Reflection.MethodInfo method = identifyMethod(methodName, remCols);
 			if (method != null) {
 				String[] resultParams = null;
 				int[] resultColumns = null;
@@ -826,8 +826,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 				System.Reflection.ParameterInfo[] arguments = method.GetParameters();
 				System.Type[] paramTypes = new System.Type[arguments.Length];
 				for (int i = 0; i < arguments.Length; paramTypes[i] = arguments[i].ParameterType, i++);
-				// The arguments come from the non-pair columns by position. If the method takes
-				// more parameters than remain, colIndArray overflows.
+				// The arguments come from the non-pair columns by position.
 				remCols = paramTypes.Length;
 
 				int readerRows = 0;
@@ -850,7 +849,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 					}
 
 					// The first row builds the parameter collection. In indexed mode the
-					// parameters are only collected here and added after sorting.
+					// parameters are collected first and added after sorting.
 					if (readerRows == 1) 
 					{
 						for(int i = 0; i < resultLength; i++) 
@@ -892,6 +891,13 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 								inputOutputPairs[i][0] = idp.ParameterName;
 							}
 						}
+						if (argsParArray != null) 
+						{
+							// Sorts the parameters by their target position so that positional
+							// providers receive them in column order.
+							Array.Sort(argsColArray, argsParArray);
+							for(int i = 0; i < noArgs; i++) outCommand.Parameters.Add(argsParArray[i]);
+						}
 					}
 					if (value == null) 
 					{
@@ -925,13 +931,6 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 
 					if (readerRows == 1) 
 					{
-						if (argsParArray != null) 
-						{
-							// Sorts the parameters by their target position so that positional
-							// providers receive them in column order.
-							Array.Sort(argsColArray, argsParArray);
-							for(int i = 0; i < noArgs; i++) outCommand.Parameters.Add(argsParArray[i]);
-						}
 						// Prepared once, after every parameter has been added.
 						outCommand.Prepare();
 					}

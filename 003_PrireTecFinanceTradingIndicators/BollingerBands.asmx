@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="PrireTec.Finance.Trading.Indicators.BollingerBands" %>
