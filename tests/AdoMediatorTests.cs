@@ -7,7 +7,12 @@ using PrireTec.Libraries.Finance.Trading.Indicators;
 using PrireTec.Libraries.Finance.Trading.Indicators.ADO;
 using Xunit;
 
-// Jobs 11 and 12: the ADO mediator over SQLite files made for each test.
+// Jobs 11 and 12: the ADO mediator over SQLite files made for each test. They run apart from the
+// other tests, so that no collection of theirs releases a reader that a call left open.
+[CollectionDefinition("ADO", DisableParallelization = true)]
+public class AdoCollection {}
+
+[Collection("ADO")]
 public class AdoMediatorTests : IDisposable
 {
 	readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -32,9 +37,10 @@ public class AdoMediatorTests : IDisposable
 		return "Data Source=" + Path.Combine(folder, file);
 	}
 
+	// Runs the statements at once, with no wait for a lock that another reader holds.
 	void Execute(string file, params string[] statements)
 	{
-		using (SqliteConnection connection = new SqliteConnection(Source(file)))
+		using (SqliteConnection connection = new SqliteConnection(Source(file) + ";Default Timeout=0"))
 		{
 			connection.Open();
 			foreach (string sql in statements)
@@ -142,6 +148,19 @@ public class AdoMediatorTests : IDisposable
 			"@v", new object[][] { new object[] { "@id", 3 } }, false);
 		Assert.Equal(new List<string> { "1:15" }, Results("out2.db"));
 		Assert.Empty(Results());
+	}
+
+	[Fact]
+	public void AFailedCallLeavesTheInputDatabaseFree()
+	{
+		// Momentum rejects the negative price of each row.
+		mediator.UnderlyingInstance = new Oscillators();
+		Assert.Throws<ADOMediatorException>(() => mediator.Select("Momentum", "select close, -1 from bars"));
+		Execute("in.db", "insert into bars values (4, 1, 1, 1)");
+		// The pair names a column that the query does not return.
+		Assert.Throws<ADOMediatorException>(() => mediator.SelectAndUpdate("Momentum", "select close, low from bars",
+			"insert into res (id, v) values (@id, @v)", "@v", new object[][] { new object[] { "@id", "nosuch" } }, false));
+		Execute("in.db", "insert into bars values (5, 1, 1, 1)");
 	}
 
 	[Fact]

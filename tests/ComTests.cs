@@ -20,9 +20,12 @@ public class ComTests
 		Assert.Equal(1200.0 / 13, pct[1], 6);
 		Assert.Equal(1100.0 / 9, pct[2], 6);
 		Assert.Equal(12, momentum.Highest(Prices, 3), 6);
-		Assert.Equal(new double[] { 12, 12, 13 }, momentum.HighestPeriod(Prices, 2));
+		// Every window of two, the last one ending at the last price.
+		Assert.Equal(new double[] { 12, 12, 13, 13 }, momentum.HighestPeriod(Prices, 2));
+		Assert.Equal(new double[] { 13 }, momentum.HighestPeriod(Prices, 5));
 		Assert.Equal(10, momentum.Lowest(Prices, 3), 6);
-		Assert.Equal(new double[] { 10, 11, 11 }, momentum.LowestPeriod(Prices, 2));
+		Assert.Equal(new double[] { 10, 11, 11, 9 }, momentum.LowestPeriod(Prices, 2));
+		Assert.Equal(new double[] { 9 }, momentum.LowestPeriod(Prices, 5));
 		Assert.Equal(3, momentum.HighestPosition(Prices, 4));
 		Assert.Equal(1, momentum.LowestPosition(new double[] { 12, 10, 11 }, 3));
 		// Averages 2 and 1.5 of windows {3, 1} and {1, 2}: deviations +1 and -0.5.
@@ -44,7 +47,8 @@ public class ComTests
 		// Log returns ln(1.1) and ln(100 / 105), sample deviation over n - 1.
 		Assert.Equal(0.101894, volatility.HistoricalEstimate(new double[] { 110, 100, 105 }), 6);
 		Assert.Equal(0.02, volatility.HistoricalEstimateStandardError(50, 0.2), 6);
-		Assert.Equal(0.101894, volatility.HistoricalEstimateWithDividends(new double[] { 108, 100, 105 }, new double[] { 2, 0, 0 }), 6);
+		// The dividend 2 raises only the return that ends at its price: ln(110 / 98) and ln(100 / 105).
+		Assert.Equal(0.116180, volatility.HistoricalEstimateWithDividends(new double[] { 110, 98, 105 }, new double[] { 0, 2, 0 }), 6);
 		Assert.Equal(Math.Log(1.1), volatility.ReturnDuringithPeriod(110, 100), 9);
 		Assert.Throws<IndicatorsException>(() => volatility.HistoricalEstimateWithDividends(new double[] { 110, 100 }, new double[] { 1 }));
 		Assert.Throws<ArgumentException>(() => volatility.ChaikinVolatility(new double[] { 13, 16 }, new double[] { 10 }, 1, 1));
@@ -62,7 +66,8 @@ public class ComTests
 		Assert.Equal(150 - 150.0 / 11, negative[0], 6);
 		Assert.Equal(150, negative[1], 6);
 		Assert.Equal(new double[] { 137.5, 137.5 }, volume.PositiveVolumeIndex(closes, volumes));
-		Assert.Equal(new double[] { 310, 410, 210, 60, 0 }, volume.OnBalanceVolume(new double[] { 100, 200, 150, 120, 180 }));
+		// The oldest volume, last, seeds the total and is its own value.
+		Assert.Equal(new double[] { 310, 410, 210, 60, 180 }, volume.OnBalanceVolume(new double[] { 100, 200, 150, 120, 180 }));
 		Assert.Throws<ArgumentException>(() => volume.OnBalanceVolume(new double[0]));
 		Assert.Throws<ArgumentException>(() => volume.NegativeVolumeIndex(closes, new double[] { 100, 200 }));
 		Assert.Throws<ArgumentException>(() => volume.PositiveVolumeIndex(new double[] { 10, -1, 12 }, volumes));

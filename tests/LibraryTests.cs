@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PrireTec.Libraries.Finance.Trading.Indicators;
 using Xunit;
 
@@ -12,13 +13,18 @@ public class LibraryTests
 	{
 		AccumulateDistribute ad = new AccumulateDistribute();
 		Assert.Equal(20, ad.AccumulationDistribution(10, 8, 100), 6);
-		// Highest of the last two highs 12, lowest of the last two lows 7, volume 350: 5 * 350 / 12.
-		Assert.Equal(145.8333, ad.AccumulationDistributionPeriod(new double[] { 10, 12, 11 }, new double[] { 8, 9, 7 }, new double[] { 100, 200, 50 }), 4);
+		// Highest high 14 and lowest low 8 of the whole period, volume 350: 6 * 350 / 14.
+		Assert.Equal(150, ad.AccumulationDistributionPeriod(new double[] { 14, 12, 11 }, new double[] { 8, 9, 10 }, new double[] { 100, 200, 50 }), 6);
+		Assert.Equal(20, ad.AccumulationDistributionPeriod(new double[] { 10 }, new double[] { 8 }, new double[] { 100 }), 6);
 		// Ten equal bars of 20 each: 20 * (1 - 0.5^3) - 20 * (1 - 0.5^10).
 		double[] high = { 10, 10, 10, 10, 10, 10, 10, 10, 10, 10 };
 		double[] low = { 8, 8, 8, 8, 8, 8, 8, 8, 8, 8 };
 		double[] volume = { 100, 100, 100, 100, 100, 100, 100, 100, 100, 100 };
 		Assert.Equal(-2.48046875, ad.ChaikinOscillator(high, low, volume, 0.5), 8);
+		// Eleven bars: the oldest is left out, and the newest weighs alike in both averages.
+		double[] eleven = { 20, 10, 10, 10, 10, 10, 10, 10, 10, 10, 20 };
+		Assert.Equal(-2.48046875, ad.ChaikinOscillator(eleven, new double[] { 8, 8, 8, 8, 8, 8, 8, 8, 8, 8, 8 },
+			new double[] { 100, 100, 100, 100, 100, 100, 100, 100, 100, 100, 100 }, 0.5), 8);
 		// Flows 0.5 * 100 and -0.5 * 300 over a volume of 400.
 		Assert.Equal(-0.25, ad.ChaikinMoneyFlow(new double[] { 10, 12 }, new double[] { 8, 10 }, new double[] { 9.5, 10.5 }, new double[] { 100, 300 }), 6);
 		Assert.Throws<ArgumentException>(() => ad.AccumulationDistributionPeriod(new double[] { 10, 12 }, new double[] { 8 }, new double[] { 100, 200 }));
@@ -41,8 +47,8 @@ public class LibraryTests
 	{
 		BollingerBands bands = new BollingerBands();
 		double[] prices = { 10, 11, 12 };
-		// The code's deviation: the sum over n + 1 as centre, squares over n: sqrt(24.6875 / 3).
-		double deviation = Math.Sqrt(24.6875 / 3);
+		// Squared distances from the mean 11 over n: sqrt(2 / 3).
+		double deviation = Math.Sqrt(2.0 / 3);
 		Assert.Equal(11 - 2 * deviation, bands.BollingerBandsLower(prices, 2), 6);
 		Assert.Equal(11 + 2 * deviation, bands.BollingerBandsHigher(prices, 2), 6);
 		Assert.Equal(11, bands.BollingerBandsLower(prices, 0), 6);
@@ -63,14 +69,16 @@ public class LibraryTests
 		Assert.Equal(3, dmi.PositiveDirectionalMovement(13, 7, 10, 8), 6);
 		Assert.Equal(0, dmi.MinusDirectionalMovement(13, 7, 10, 8), 6);
 		Assert.Equal(3, dmi.TrueRange(12, 9, 11), 6);
+		// A gap down: the previous close 12 lies 5 above today's low.
+		Assert.Equal(5, dmi.TrueRange(9, 7, 12), 6);
 		Assert.Equal(2, dmi.AverageDailyTrueRange(new double[] { 3, 1, 2 }), 6);
 		Assert.Equal(0.5, dmi.PlusDirectionalMovement(4, 2), 6);
 		Assert.Equal(0.25, dmi.MinusDirectionalMovement(4, 1), 6);
 		// Bar (12, 9) after (10, 8) closing 11: +DI 2 / 3, -DI 0.
 		Assert.Equal(0.6667, dmi.PlusDirectionalMovement(12, 9, 10, 8, 11), 4);
 		Assert.Equal(0, dmi.MinusDirectionalMovement(12, 9, 10, 8, 11), 6);
-		// Bar (9, 7) after (10, 8) closing 10: true range 2, -DI 1 / 2.
-		Assert.Equal(0.5, dmi.MinusDirectionalMovement(9, 7, 10, 8, 10), 6);
+		// Bar (9, 7) after (10, 8) closing 10: true range 3, -DI 1 / 3.
+		Assert.Equal(1.0 / 3, dmi.MinusDirectionalMovement(9, 7, 10, 8, 10), 6);
 		Assert.Equal(50, dmi.DirectionalMotion(0.3, 0.1), 6);
 		Assert.Throws<ArgumentException>(() => dmi.ClassifyMovements(-1, 9, 10, 8));
 	}
@@ -90,12 +98,12 @@ public class LibraryTests
 	public void DmiSignal()
 	{
 		DirectionalMovementIndicator dmi = new DirectionalMovementIndicator();
-		// Simple averages: +DI 2.5 over -DI 1.5, and with the first bar zeroed 0.5 under 1.
-		Assert.Equal(1, dmi.DmiSignal(new double[] { 4, 1 }, new double[] { 1, 2 }, 1));
-		Assert.Equal(-1, dmi.DmiSignal(new double[] { 1, 2 }, new double[] { 4, 1 }, 1));
-		Assert.Equal(0, dmi.DmiSignal(new double[] { 1, 3 }, new double[] { 2, 1 }, 1));
-		// Exponential, factor 0.5: 0.5 * 1 + 0.25 * 4 = 1.5 over 1.25, then 0.5 under 1.
-		Assert.Equal(1, dmi.DmiSignal(new double[] { 4, 1 }, new double[] { 1, 2 }, 4));
+		// Simple averages: +DI 2 over -DI 5 / 3, and one period earlier ({0, 1, 1}, {0, 2, 2}) 2 / 3 under 4 / 3.
+		Assert.Equal(1, dmi.DmiSignal(new double[] { 1, 1, 4 }, new double[] { 2, 2, 1 }, 1));
+		Assert.Equal(-1, dmi.DmiSignal(new double[] { 2, 2, 1 }, new double[] { 1, 1, 4 }, 1));
+		Assert.Equal(0, dmi.DmiSignal(new double[] { 4, 1 }, new double[] { 1, 2 }, 1));
+		// Exponential, factor 0.5: 2.375 over 1.25, and one period earlier 0.75 under 1.5.
+		Assert.Equal(1, dmi.DmiSignal(new double[] { 1, 1, 4 }, new double[] { 2, 2, 1 }, 4));
 		Assert.Throws<ArgumentException>(() => dmi.DmiSignal(new double[] { 4, 1 }, new double[] { 1, 2 }, 5));
 	}
 
@@ -117,8 +125,8 @@ public class LibraryTests
 	public void MeanReversion()
 	{
 		MeanReversion meanReversion = new MeanReversion();
-		// Typical prices 10, 12, 14: mean 12, mean deviation 4 / 3, so (10 - 12) / 0.02.
-		Assert.Equal(-100, meanReversion.CommodityChannelIndex(new double[] { 12, 14, 16 }, new double[] { 8, 10, 12 }, new double[] { 10, 12, 14 }), 6);
+		// Typical prices 10, 12, 14: mean 12, mean deviation 4 / 3, so the latest (14 - 12) / 0.02.
+		Assert.Equal(100, meanReversion.CommodityChannelIndex(new double[] { 12, 14, 16 }, new double[] { 8, 10, 12 }, new double[] { 10, 12, 14 }), 6);
 		Assert.Throws<ArgumentException>(() => meanReversion.CommodityChannelIndex(new double[] { 12, 14 }, new double[] { 8 }, new double[] { 10, 12 }));
 	}
 
@@ -129,7 +137,10 @@ public class LibraryTests
 		Assert.Equal(4, ma.SimpleMovingAverage(new double[] { 2, 4, 6 }), 6);
 		Assert.Equal(10, ma.MedianMovingAverage(new double[] { 10, 12 }, new double[] { 8, 10 }), 6);
 		Assert.Equal(4, ma.GeometricMovingAverage(new double[] { 2, 8 }), 6);
-		Assert.Equal(35, ma.WeightedxDayMovingAverage(new double[] { 10, 20 }, new double[] { 1, 3 }), 6);
+		// 400 prices of 100 would overflow a plain product.
+		Assert.Equal(100, ma.GeometricMovingAverage(Enumerable.Repeat(100.0, 400).ToArray()), 6);
+		// 70 over the weight total 4.
+		Assert.Equal(17.5, ma.WeightedxDayMovingAverage(new double[] { 10, 20 }, new double[] { 1, 3 }), 6);
 		Assert.Equal(14.0 / 6, ma.LinearlyWeightedMovingAverage(new double[] { 1, 2, 3 }), 6);
 		Assert.Equal(2.5, ma.ExponentiallyWeightedMovingAverage(new double[] { 2, 4 }, 0.5), 6);
 		Assert.Equal(0.1, ma.Kairi(110, 100), 6);

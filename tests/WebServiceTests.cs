@@ -78,9 +78,12 @@ public class WebServiceTests
 	{
 		Type s = typeof(AccumulateDistribute);
 		Assert.Equal(20, One(s, "AccumulationDistribution", 10, 8, 100), 6);
-		// Highest high 12, lowest low 8, volume 100: (12 - 8) * 100 / 12.
-		Assert.Equal(33.3333, One(s, "AccumulationDistributionPeriod", new double[] { 10, 12 }, new double[] { 9, 8 }, new double[] { 50, 50 }), 4);
+		// Highest high 14 and lowest low 8 of the whole period, volume 350: 6 * 350 / 14.
+		Assert.Equal(150, One(s, "AccumulationDistributionPeriod", new double[] { 14, 12, 11 }, new double[] { 8, 9, 10 }, new double[] { 100, 200, 50 }), 6);
 		Assert.Equal(-2.48046875, One(s, "ChaikinOscillator", TenHighs, TenLows, TenVolumes, 0.5), 8);
+		// Eleven bars: the oldest is left out, and the newest weighs alike in both averages.
+		Assert.Equal(-2.48046875, One(s, "ChaikinOscillator", new double[] { 20, 10, 10, 10, 10, 10, 10, 10, 10, 10, 20 },
+			TenLows.Concat(new double[] { 8 }).ToArray(), TenVolumes.Concat(new double[] { 100 }).ToArray(), 0.5), 8);
 		Assert.Equal(-0.25, One(s, "ChaikinMoneyFlow", new double[] { 10, 12 }, new double[] { 8, 10 }, new double[] { 9.5, 10.5 }, new double[] { 100, 300 }), 6);
 	}
 
@@ -97,7 +100,7 @@ public class WebServiceTests
 	public void BollingerBandsService()
 	{
 		Type s = typeof(BollingerBands);
-		double deviation = Math.Sqrt(24.6875 / 3);
+		double deviation = Math.Sqrt(2.0 / 3);
 		Assert.Equal(11 - 2 * deviation, One(s, "BollingerBandsLower", new double[] { 10, 11, 12 }, 2), 6);
 		Assert.Equal(11 + 2 * deviation, One(s, "BollingerBandsHigher", new double[] { 10, 11, 12 }, 2), 6);
 	}
@@ -110,11 +113,12 @@ public class WebServiceTests
 		Assert.Equal(2, One(s, "PositiveDirectionalMovement", 12, 9, 10, 8), 6);
 		Assert.Equal(1, One(s, "MinusDirectionalMovementHighLow", 9, 7, 10, 8), 6);
 		Assert.Equal(3, One(s, "TrueRange", 12, 9, 11), 6);
+		Assert.Equal(5, One(s, "TrueRange", 9, 7, 12), 6);
 		Assert.Equal(2, One(s, "AverageDailyTrueRange", new double[] { 3, 1, 2 }), 6);
 		Assert.Equal(0.5, One(s, "PlusDirectionalMovementHighLevelVariables", 4, 2), 6);
 		Assert.Equal(0.25, One(s, "MinusDirectionalMovementTR", 4, 1), 6);
 		Assert.Equal(0.6667, One(s, "PlusDirectionalMovement", 12, 9, 10, 8, 11), 4);
-		Assert.Equal(0.5, One(s, "MinusDirectionalMovement", 9, 7, 10, 8, 10), 6);
+		Assert.Equal(1.0 / 3, One(s, "MinusDirectionalMovement", 9, 7, 10, 8, 10), 6);
 		Assert.Equal(100, One(s, "DirectionalMotion", 12, 9, 10, 8, 11), 6);
 		Assert.Equal(50, One(s, "DirectionalMotionHighLevelVariables", 0.3, 0.1), 6);
 		Assert.Equal(0, One(s, "WilderAverageDirectionalMotion", 12, 9, 10, 8, 11, 9, 7, 10, 8, 10), 6);
@@ -124,9 +128,11 @@ public class WebServiceTests
 	public void DmiSignalReachesMovingAverageService()
 	{
 		Type s = typeof(DirectionalMovementIndicator);
-		Assert.Equal(1, One(s, "DmiSignal", new double[] { 4, 1 }, new double[] { 1, 2 }, 1));
-		Assert.Equal(-1, One(s, "DmiSignal", new double[] { 1, 2 }, new double[] { 4, 1 }, 3));
-		Assert.Equal(1, One(s, "DmiSignal", new double[] { 4, 1 }, new double[] { 1, 2 }, 4));
+		// +DI crosses -DI on the last period, against the series one period earlier.
+		Assert.Equal(1, One(s, "DmiSignal", new double[] { 1, 1, 4 }, new double[] { 2, 2, 1 }, 1));
+		Assert.Equal(-1, One(s, "DmiSignal", new double[] { 2, 2, 1 }, new double[] { 1, 1, 4 }, 3));
+		Assert.Equal(1, One(s, "DmiSignal", new double[] { 1, 1, 4 }, new double[] { 2, 2, 1 }, 4));
+		Assert.Equal(0, One(s, "DmiSignal", new double[] { 4, 1 }, new double[] { 1, 2 }, 1));
 	}
 
 	[Fact]
@@ -145,7 +151,7 @@ public class WebServiceTests
 	[Fact]
 	public void MeanReversionService()
 	{
-		Assert.Equal(-100, One(typeof(MeanReversion), "CommodityChannelIndex", new double[] { 12, 14, 16 }, new double[] { 8, 10, 12 }, new double[] { 10, 12, 14 }), 6);
+		Assert.Equal(100, One(typeof(MeanReversion), "CommodityChannelIndex", new double[] { 12, 14, 16 }, new double[] { 8, 10, 12 }, new double[] { 10, 12, 14 }), 6);
 	}
 
 	[Fact]
@@ -158,9 +164,9 @@ public class WebServiceTests
 		Assert.Equal(110, One(s, "MomentumPct", 110, 100), 6);
 		Assert.Equal(1100.0 / 9, Call(s, "MomentumPctPeriod", prices, 2)[2], 6);
 		Assert.Equal(12, One(s, "Highest", prices, 3), 6);
-		Assert.Equal(new double[] { 12, 12, 13 }, Call(s, "HighestPeriod", prices, 2));
+		Assert.Equal(new double[] { 12, 12, 13, 13 }, Call(s, "HighestPeriod", prices, 2));
 		Assert.Equal(10, One(s, "Lowest", prices, 3), 6);
-		Assert.Equal(new double[] { 10, 11, 11 }, Call(s, "LowestPeriod", prices, 2));
+		Assert.Equal(new double[] { 10, 11, 11, 9 }, Call(s, "LowestPeriod", prices, 2));
 		Assert.Equal(3, One(s, "HighestPosition", prices, 4));
 		Assert.Equal(1, One(s, "LowestPosition", new double[] { 12, 10, 11 }, 3));
 		Assert.Equal(100.0 / 1.5, One(s, "TrendIntensityIndex", new double[] { 3, 1, 2 }, 2), 6);
@@ -173,7 +179,8 @@ public class WebServiceTests
 		Assert.Equal(4, ma.SimpleMovingAverage(new double[] { 2, 4, 6 }), 6);
 		Assert.Equal(10, ma.MedianMovingAverage(new double[] { 10, 12 }, new double[] { 8, 10 }), 6);
 		Assert.Equal(4, ma.GeometricMovingAverage(new double[] { 2, 8 }), 6);
-		Assert.Equal(35, ma.WeightedxDayMovingAverage(new double[] { 10, 20 }, new double[] { 1, 3 }), 6);
+		Assert.Equal(100, ma.GeometricMovingAverage(Enumerable.Repeat(100.0, 400).ToArray()), 6);
+		Assert.Equal(17.5, ma.WeightedxDayMovingAverage(new double[] { 10, 20 }, new double[] { 1, 3 }), 6);
 		Assert.Equal(14.0 / 6, ma.LinearlyWeightedMovingAverage(new double[] { 1, 2, 3 }), 6);
 		Assert.Equal(2.5, ma.ExponentiallyWeightedMovingAverage(new double[] { 2, 4 }, 0.5), 6);
 		Assert.Equal(0.1, ma.Kairi(110, 100), 6);
@@ -216,7 +223,7 @@ public class WebServiceTests
 		// Log returns ln(1.1) and ln(100 / 105).
 		Assert.Equal(0.1019, One(s, "HistoricalEstimate", new double[] { 110, 100, 105 }), 4);
 		Assert.Equal(0.02, One(s, "HistoricalEstimateStandardError", 50, 0.2), 6);
-		Assert.Equal(0.1019, One(s, "HistoricalEstimateWithDividends", new double[] { 108, 100, 105 }, new double[] { 2, 0, 0 }), 4);
+		Assert.Equal(0.1162, One(s, "HistoricalEstimateWithDividends", new double[] { 110, 98, 105 }, new double[] { 0, 2, 0 }), 4);
 		Assert.Equal(Math.Log(1.1), One(s, "ReturnDuringithPeriod", 110, 100), 9);
 	}
 
@@ -226,7 +233,7 @@ public class WebServiceTests
 		Type s = typeof(Volume);
 		Assert.Equal(new[] { 136.3636, 150 }, Call(s, "NegativeVolumeIndex", new double[] { 10, 11, 12 }, new double[] { 100, 200, 150 }).Select(v => Math.Round(v, 4)));
 		Assert.Equal(new double[] { 137.5, 137.5 }, Call(s, "PositiveVolumeIndex", new double[] { 10, 11, 12 }, new double[] { 100, 200, 150 }));
-		Assert.Equal(new double[] { 310, 410, 210, 60, 0 }, Call(s, "OnBalanceVolume", new double[] { 100, 200, 150, 120, 180 }));
+		Assert.Equal(new double[] { 310, 410, 210, 60, 180 }, Call(s, "OnBalanceVolume", new double[] { 100, 200, 150, 120, 180 }));
 	}
 
 	[Fact]

@@ -69,14 +69,14 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				double ad = 0.0;
 				
 				double highMaxPeriod = 0.0;
-				double lowMinPeriod = 0.0;
+				double lowMinPeriod = double.MaxValue;
 				double volumeTotal = 0.0;
 					
-				for (int i = 0; i < (highs.Length - 1); i++) {
-					highMaxPeriod = Math.Max (highs[i], highs[i+1]);
+				for (int i = 0; i < highs.Length; i++) {
+					highMaxPeriod = Math.Max (highMaxPeriod, highs[i]);
 				}
-				for (int i = 0; i < (lows.Length -1); i++) {
-					lowMinPeriod = Math.Min (lows[i], lows[i+1]);
+				for (int i = 0; i < lows.Length; i++) {
+					lowMinPeriod = Math.Min (lowMinPeriod, lows[i]);
 				}
 				// The volume used is the plain sum over the whole period, for example volumes 100,
 				// 200 and 50 give 350.
@@ -98,9 +98,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			}
 									
 			/// <summary>
-			/// Only the first 3 and the first 10 elements are read, so every array needs at least
-			/// 10 elements or the copy loops throw IndexOutOfRangeException. Elements from index 10
-			/// onwards are ignored.
+			/// Only the last 3 and the last 10 elements, the most recent ones, are read, so every
+			/// array needs at least 10 elements or the copy loops throw IndexOutOfRangeException.
+			/// Older elements are ignored.
 			/// </summary>
 			public virtual double chaikinOscillator(double[] high, double[] low, double[] volume, double smoothingFactor) {
 				if ((high.Length != low.Length) || (low.Length != volume.Length)) 
@@ -113,9 +113,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				double[] low32 = new double[3];
 				double[] volume32 = new double[3];
 				for (int i=0;i<3;i++) {
-					high32[i]=high[i];
-					low32[i]=low[i];
-					volume32[i]=volume[i];
+					high32[i]=high[high.Length-3+i];
+					low32[i]=low[low.Length-3+i];
+					volume32[i]=volume[volume.Length-3+i];
 				}
 				
 				double[] high10 = new double[10];
@@ -123,9 +123,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				double[] volume10 = new double[10];
 				
 				for (int i=0;i<10;i++) {
-					high10[i]=high[i];
-					low10[i]=low[i];
-					volume10[i]=volume[i];
+					high10[i]=high[high.Length-10+i];
+					low10[i]=low[low.Length-10+i];
+					volume10[i]=volume[volume.Length-10+i];
 				}
 				
 				double[] ad10 = new double[10];

@@ -65,7 +65,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				for (i=0;i<aSet.Length;i++) 
 					partialSum += aSet[i];
 								
-				u = partialSum / (aSet.Length + 1);
+				u = partialSum / aSet.Length;
 				
 				for (j=0;j<aSet.Length;j++)
 					sampleVariance += Math.Pow(aSet[j] - u, 2);

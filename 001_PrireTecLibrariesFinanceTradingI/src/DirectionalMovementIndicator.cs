@@ -207,8 +207,8 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			}
 									
 			/// <summary>
-			/// True range is the largest of the three differences. For example high 12, low 10 and
-			/// previous close 9 give max(2, 3, 1) = 3.
+			/// True range is the largest of the three distances. For example high 12, low 10 and
+			/// previous close 9 give max(2, 3, 1) = 3, and previous close 13 gives max(2, 1, 3) = 3.
 			/// </summary>
 			public virtual double trueRange(double todaysHigh, double todaysLow, double yesterdaysClose) {
 				if (todaysHigh < 0)
@@ -218,8 +218,8 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				if (yesterdaysClose < 0)
 					throw new ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
 					
-				double a = Math.Max(todaysHigh - todaysLow, todaysHigh - yesterdaysClose);
-				double b = Math.Max(a,todaysLow - yesterdaysClose);
+				double a = Math.Max(todaysHigh - todaysLow, Math.Abs(todaysHigh - yesterdaysClose));
+				double b = Math.Max(a,Math.Abs(todaysLow - yesterdaysClose));
 					
 				return b;
 			}
@@ -330,8 +330,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			}
 			
 			/// <summary>
-			/// mdi must be at least as long as pdi, because both are indexed by pdi's length. In
-			/// pdi2 and mdi2, index 0 is left at zero while the other elements are copied.
+			/// mdi must be at least as long as pdi, because both are indexed by pdi's length. pdi2
+			/// and mdi2 hold the series one period earlier: each element moves up one index and
+			/// index 0 is left at zero.
 			/// </summary>
 			public virtual int dmiSignal(double[] pdi, double[] mdi, int method) {
 				double[] pdi1 = new double[pdi.Length];
@@ -344,8 +345,8 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				double[] pdi2 = new double[pdi.Length];	
 				double[] mdi2 = new double[mdi.Length];
 				for (int i = 1; i <= (pdi.Length - 1); i++) {
-					pdi2[i] = pdi[i]; 
-					mdi2[i] = mdi[i]; 
+					pdi2[i] = pdi[i - 1]; 
+					mdi2[i] = mdi[i - 1]; 
 				}				
 				
 				// The helper is created on the first call and reused on later calls.

@@ -55,9 +55,8 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators
 				// dev is 0 and the result is NaN or infinity rather than an exception.
 				double dev = 0.015 * simpleMovingAverage( deviations );
 
-				// Index 0 is the bar being scored, so the first element of each array must be the
-				// bar of interest.
-				return (typicalPrice( high[0], low[0], close[0] )-tp)/dev;
+				// The last bar, the most recent one, is scored.
+				return (typicalPrice( high[high.Length-1], low[low.Length-1], close[close.Length-1] )-tp)/dev;
 			}
 			public virtual double simpleMovingAverage( double[] historicalPrice )
 			{

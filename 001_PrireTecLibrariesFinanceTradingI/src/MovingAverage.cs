@@ -90,8 +90,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators
                 return mma / seriesMedian.Length;
             }
             /// <summary>
-            /// nth root of the product, e.g. {2, 8} gives sqrt(16) = 4. A long series of large
-            /// values can overflow the product to infinity, and a zero element makes the result 0.
+            /// nth root of the product, e.g. {2, 8} gives sqrt(16) = 4, taken as the exponential of
+            /// the mean logarithm so that long series do not overflow. A zero element makes the
+            /// result 0.
             /// </summary>
             public virtual double geometricMovingAverage(double[] historicalValue)
             {
@@ -99,13 +100,12 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators
                     throw new ArgumentException("The array historicalValue is empty.");
 
                 double sum = 0.0;
-                double product = 1.0;
 
                 for (int i = 0; i < historicalValue.Length; ++i)
-                    product *= historicalValue[i];
+                    sum += Math.Log(historicalValue[i]);
 
-                // With a negative product and an even count, Math.Pow returns NaN.
-                return Math.Pow(product, 1.0 / historicalValue.Length);
+                // A negative element has no logarithm, so the result is NaN.
+                return Math.Exp(sum / historicalValue.Length);
             }
             public virtual double weightedxDayMovingAverage(double[] historicalPrices, double[] weights)
             {
@@ -119,13 +119,15 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators
                     throw new ArgumentException("The historicalPrices and weights arrays must have identical lengths");
 
                 double summation = 0.0;
+                double weightTotal = 0.0;
 
                 for (int i = 0; i < historicalPrices.Length; ++i)
+                {
                     summation += weights[i] * historicalPrices[i];
+                    weightTotal += weights[i];
+                }
 
-                // Divides by the element count, not the weight total, so the result equals a
-                // weighted mean only when the weights sum to the count.
-                return summation / historicalPrices.Length;
+                return summation / weightTotal;
             }
             public virtual double linearlyWeightedMovingAverage(double[] priceSeries)
             {

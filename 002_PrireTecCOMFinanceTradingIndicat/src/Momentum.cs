@@ -143,9 +143,9 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 			public virtual double[] momentumPeriod(double[] closingPrices, int nDay)
 				{
 				
-				// The only range check here is the upper bound. The other momentum methods run the
-				// full validateMomentumStandardParameters check instead.
-				if(nDay>closingPrices.Length)
+				// Only nDay is range checked here. The other momentum methods run the full
+				// validateMomentumStandardParameters check instead.
+				if(nDay<0||nDay>closingPrices.Length)
 					throw new ArgumentException("The n-day ago price can not be found in the closingPrices array. The argument nDay must be less than the length of the closingPrices array");
 				// For 10 prices and nDay 3 this holds 7 values. If nDay equals the array length,
 				// the result is an empty array.
@@ -230,10 +230,10 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 				// This one buffer is reused for every window. Each pass overwrites all nDay slots,
 				// so no values carry over from the previous window.
 				double[] arrayOfPeriod = new double[nDay];
-				// For 5 prices and nDay 2 this gives 3 windows, starting at 0, 1 and 2. No window
-				// starts at the last nDay positions.
-				double[] highestObservation = new double[prices.Length-nDay];
-				for(int i = 0; i<prices.Length-nDay; i++)
+				// For 5 prices and nDay 2 this gives 4 windows, starting at 0, 1, 2 and 3, the last
+				// one ending at the last price.
+				double[] highestObservation = new double[prices.Length-nDay+1];
+				for(int i = 0; i<=prices.Length-nDay; i++)
 					{
 					for(int index = i; index<i+nDay; index++)
 						{
@@ -273,8 +273,8 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 				validateMomentumStandardParameters(prices, nDay);
 				// This is reused for every window, in the same way as in highestPeriod.
 				double[] arrayOfPeriod = new double[nDay];
-				double[] lowestObservation = new double[prices.Length-nDay];
-				for(int i = 0; i<prices.Length-nDay; i++)
+				double[] lowestObservation = new double[prices.Length-nDay+1];
+				for(int i = 0; i<=prices.Length-nDay; i++)
 					{
 					for(int index = i; index<i+nDay; index++)
 						{
@@ -423,8 +423,8 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 				// An nDay of 0 passes this check.
 				if(nDay<0)
 					throw new ArgumentException("The nDay parameter must me a strictly positive number");		
-				// nDay equal to the array length is allowed, and the period methods then return
-				// empty arrays.
+				// nDay equal to the array length is allowed: the momentum period methods then
+				// return empty arrays, and the highest and lowest period methods one window.
 				if(nDay>prices.Length)
                     throw new ArgumentException("The nDay value must not exceed the length of the prices period");
 				

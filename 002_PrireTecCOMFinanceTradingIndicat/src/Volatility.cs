@@ -124,11 +124,13 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 				}
 		
 		public virtual double historicalEstimateWithDividends(double[] assetPrices, double[] dividendsPaid) {
-			// Only the lengths are compared here, and each dividend is added to the price at the
-			// same index.
+			// Only the lengths are compared here. Each dividend is added to the price at the
+			// same index in the numerator of that period's return only: the adjusted series is
+			// chained back from the last price so that each ratio is (price + dividend) / the
+			// price one step later.
 			if(assetPrices.Length!=dividendsPaid.Length) throw new IndicatorsException("The number of asset prices must be equal to the number of dividends paid.");
 			double[] adjustedAssetPrices = new double[assetPrices.Length];
-			for(int i = 0; i<assetPrices.Length; ++i) adjustedAssetPrices[i] = assetPrices[i] + dividendsPaid[i];
+			for(int i = assetPrices.Length-1; i>=0; --i) adjustedAssetPrices[i] = (i==assetPrices.Length-1) ? assetPrices[i] : adjustedAssetPrices[i+1]*(assetPrices[i] + dividendsPaid[i])/assetPrices[i+1];
 			return historicalEstimate(adjustedAssetPrices);
 			}
 			

@@ -115,9 +115,9 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 					if(volumes[time]<0)
 						throw new ArgumentException("An element of the volumes array is a strictly negative number.");
 				double[] obv = new double[volumes.Length];
-				// The loop starts one slot below the end, so obv's last element is never assigned
-				// and stays 0. The volume in that last slot seeds the running total.
+				// The volume in the last slot seeds the running total and is that slot's value.
 				double backTimeObv = volumes[volumes.Length-1];
+				obv[volumes.Length-1] = backTimeObv;
 				time = volumes.Length-1;
 				while (--time>=0) {
 					// Up and down days are decided by comparing the volumes at time and time + 1.

@@ -83,16 +83,13 @@ namespace PrireTec.Finance.Trading.Indicators
         if (volume[k]<0)
           throw new System.ArgumentException("An element of the volume array is a strictly negative number.");
       double maxHigh = 0;
-      double minLow = 0;
+      double minLow = System.Double.MaxValue;
       double totalVolume = 0;
-      // Each pass overwrites maxHigh, so it ends as the larger of the last two highs only, not the
-      // period maximum. With fewer than two elements the loop does not run and maxHigh stays 0.
-      for (int w=0; w<highs.Length-1; w++)
-        maxHigh=System.Math.Max(highs[w],highs[w+1]);
-      // Likewise minLow ends as the smaller of the last two lows, or 0 when the arrays hold fewer
-      // than two elements.
-      for (int x=0; x<lows.Length-1; x++)
-        minLow=System.Math.Min(lows[x],lows[x+1]);
+      // maxHigh and minLow are the highest high and the lowest low of the whole period.
+      for (int w=0; w<highs.Length; w++)
+        maxHigh=System.Math.Max(maxHigh,highs[w]);
+      for (int x=0; x<lows.Length; x++)
+        minLow=System.Math.Min(minLow,lows[x]);
       for (int y=0; y<volume.Length; y++)
         totalVolume+=volume[y];
       // Example: maxHigh 12, minLow 8, volume 100 gives (12-8)*100/12 = 33.33.
@@ -111,8 +108,8 @@ namespace PrireTec.Finance.Trading.Indicators
     }
       
     /// <summary>
-    /// Needs at least 10 elements in each array; shorter input throws IndexOutOfRangeException from
-    /// the copy loops. Only the first 3 and first 10 entries are read; later ones are ignored.
+    /// Needs at least 10 elements in each array; shorter input throws ArgumentException. Only the
+    /// last 3 and last 10 entries, the most recent ones, are read; earlier ones are ignored.
     /// </summary>
     public virtual double chaikinOscillator(double[] high, double[] low, double[] volume, double smoothingFactor)
     {
@@ -120,24 +117,26 @@ namespace PrireTec.Finance.Trading.Indicators
         throw new System.ArgumentException("The three arrays high, low, volume must has the same length");
       if (smoothingFactor<0 || smoothingFactor>1)
         throw new System.ArgumentException("The value given for the smoothing factor must lie within the closed interval [0,1].");
+      if (high.Length<10)
+        throw new System.ArgumentException("The three arrays high, low, volume must have at least 10 elements.");
       
       double[] highs = new double[3];
       double[] lows = new double[3];
       double[] vols = new double[3];
       for (int i=0; i<3; i++)
       {
-        highs[i]=high[i];
-        lows[i]=low[i];
-        vols[i]=volume[i];
+        highs[i]=high[high.Length-3+i];
+        lows[i]=low[low.Length-3+i];
+        vols[i]=volume[volume.Length-3+i];
       }
       double[] hi = new double[10];
       double[] lo = new double[10];
       double[] vo = new double[10];
       for (int i=0; i<10; i++)
       {
-        hi[i]=high[i];
-        lo[i]=low[i];
-        vo[i]=volume[i];
+        hi[i]=high[high.Length-10+i];
+        lo[i]=low[low.Length-10+i];
+        vo[i]=volume[volume.Length-10+i];
       }
       double[] adPer = new double[10];
       double[] adPeriodVals = new double[3];
@@ -146,7 +145,7 @@ namespace PrireTec.Finance.Trading.Indicators
     	for (int i=0;i<10;i++)
 	    	adPer[i]=this.accumulationDistribution(hi[i],lo[i],vo[i]);
 	    
-	    // Returns the weighted average of the first 3 daily values minus that of the first 10,
+	    // Returns the weighted average of the last 3 daily values minus that of the last 10,
 	    // both with the same smoothing factor.
 	    double val = (this.exponentiallyWeightedMovingAverage(adPeriodVals,smoothingFactor)-this.exponentiallyWeightedMovingAverage(adPer,smoothingFactor));
     	return val;
@@ -177,8 +176,8 @@ namespace PrireTec.Finance.Trading.Indicators
       double[] moneyFlows = new double[high.Length];
       for (int i=0; i<high.Length; i++)
       {
-        // A day with high equal to low divides by zero, making the whole sum NaN or infinite.
-        moneyFlows[i] = ((close[i]-low[i]-(high[i]-close[i]))/(high[i]-low[i])*volume[i]);
+        // A day with high equal to low has no range to place the close in, so its flow is 0.
+        moneyFlows[i] = (high[i]==low[i]) ? 0 : ((close[i]-low[i]-(high[i]-close[i]))/(high[i]-low[i])*volume[i]);
       }
       double totalMoneyFlows = 0;
       double totalVolume = 0;

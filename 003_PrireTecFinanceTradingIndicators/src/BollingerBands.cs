@@ -38,12 +38,12 @@ namespace PrireTec.Finance.Trading.Indicators{
   private class BollingerBandsImplementation
   {
     /// <summary>
-    /// The band is the mean minus level times the deviation from sampleStdDeviation. A null array
-    /// throws NullReferenceException at the length check.
+    /// The band is the mean minus level times the deviation from sampleStdDeviation. A null or
+    /// empty array throws ArgumentException.
     /// </summary>
     public virtual double bollingerBandsLower(double[] historicalPrices, double standardDeviationLevel)
     {
-      if (historicalPrices.Length==0 || historicalPrices==null)
+      if (historicalPrices==null || historicalPrices.Length==0)
         throw new System.ArgumentException("The array historicalPrices is empty.");
       if (standardDeviationLevel<0)
         throw new System.ArgumentException("The number of standard deviations considered must be a positive number.");
@@ -58,7 +58,7 @@ namespace PrireTec.Finance.Trading.Indicators{
     /// </summary>
     public virtual double bollingerBandsHigher(double[] historicalPrices, double standardDeviationLevel)
     {
-       if (historicalPrices.Length==0 || historicalPrices==null)
+       if (historicalPrices==null || historicalPrices.Length==0)
         throw new System.ArgumentException("The array historicalPrices is empty.");
       if (standardDeviationLevel<0)
         throw new System.ArgumentException("The number of standard deviation shifts must be positive.");
@@ -69,9 +69,8 @@ namespace PrireTec.Finance.Trading.Indicators{
     }
 
     /// <summary>
-    /// The mean here divides the sum by n+1 while the squares are divided by n, so the result
-    /// differs from the usual variance. Example: {2,4} gives a mean of 2 and (0+4)/2 = 2. An empty
-    /// array gives NaN.
+    /// The squared distances from the mean are divided by n. Example: {2,4} gives a mean of 3 and
+    /// (1+1)/2 = 1. An empty array gives NaN.
     /// </summary>
     public virtual double sampleVariance(double[] aSet)
     {
@@ -85,7 +84,7 @@ namespace PrireTec.Finance.Trading.Indicators{
         for (i=0;i<aSet.Length;i++)
           addUp+=aSet[i];
         int n=aSet.Length;
-        ua = addUp/(n+1);
+        ua = addUp/n;
         for (j=0; j<aSet.Length;j++)
           summation+=System.Math.Pow((aSet[j]-ua),2);
         return (summation/n);

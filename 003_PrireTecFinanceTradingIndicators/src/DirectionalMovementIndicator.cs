@@ -229,9 +229,9 @@ namespace PrireTec.Finance.Trading.Indicators {
       if (yesterdaysClose<0)
         throw new System.ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
       // Max of the three range terms. Example: high 12, low 10, previous close 9 gives max(2, 3,
-      // 1) = 3. The last term is low minus close and is never taken as an absolute value.
-      double range1=System.Math.Max(todaysHigh-todaysLow, todaysHigh-yesterdaysClose);
-      double range2=System.Math.Max(range1,todaysLow-yesterdaysClose);
+      // 1) = 3, and previous close 13 gives max(2, 1, 3) = 3.
+      double range1=System.Math.Max(todaysHigh-todaysLow, System.Math.Abs(todaysHigh-yesterdaysClose));
+      double range2=System.Math.Max(range1,System.Math.Abs(todaysLow-yesterdaysClose));
       return range2;
     }
     
@@ -354,12 +354,12 @@ namespace PrireTec.Finance.Trading.Indicators {
       }
       double [] dmpMinus1 = new double[pdi.Length];
       double [] dmnMinus1 = new double[mdi.Length];
-      // The "Minus1" arrays copy the same elements with index 0 left at 0, not values shifted by
-      // one step.
+      // The "Minus1" arrays hold the series one period earlier: each value moves up one index and
+      // index 0 is left at 0.
       for (int i=1; i<=pdi.Length-1; i++)
       {
-        dmpMinus1[i]=pdi[i];
-        dmnMinus1[i]=mdi[i];
+        dmpMinus1[i]=pdi[i-1];
+        dmnMinus1[i]=mdi[i-1];
       }
       // Each average is a remote call to the MovingAverage service, four calls per signal.
       if (this.movingAverage==null)

@@ -63,10 +63,9 @@ namespace PrireTec.Finance.Trading.Indicators {
 				// mean is 10, the mean absolute deviation is 2/3 and the divisor is 0.01.
 				double meanDeviation = 0.015 * this.simpleMovingAverage(priceMinusMovingAverage);
 
-				// Only the first element is scored against the average, so the result depends on
-				// which end of the arrays holds that period; with prices 9, 10, 11 it is (9 - 10)
-				// / 0.01 = -100.
-				return (typicalPrice(high[0], low[0], close[0]) - simpleMovingAverage) / meanDeviation;
+				// The last element, the most recent period, is scored against the average; with
+				// prices 9, 10, 11 it is (11 - 10) / 0.01 = 100.
+				return (typicalPrice(high[high.Length-1], low[low.Length-1], close[close.Length-1]) - simpleMovingAverage) / meanDeviation;
 			}
 
 

@@ -185,8 +185,8 @@ namespace PrireTec.Finance.Trading.Indicators
 		
 
 			/// <summary>
-			/// Window j covers prices j to j + nDay - 1, and there are Length - nDay windows, so
-			/// the window that ends at the last element is not produced.
+			/// Window j covers prices j to j + nDay - 1, and there are Length - nDay + 1 windows,
+			/// the last one ending at the last element.
 			/// </summary>
 			public virtual double [] highestPeriod(double [] prices, int nDay) 
 			{ 
@@ -194,9 +194,9 @@ namespace PrireTec.Finance.Trading.Indicators
 				validateMomentumStandardParameters (prices, nDay);
 
 				double [] temp = new double [nDay];
-				double [] retVal = new double [prices.Length - nDay];			
+				double [] retVal = new double [prices.Length - nDay + 1];			
 			
-				for(int j = 0; j < prices.Length - nDay; j++)
+				for(int j = 0; j <= prices.Length - nDay; j++)
 				{
 					// temp is reused for every window, so it must be completely refilled before
 					// highest reads it.
@@ -232,9 +232,9 @@ namespace PrireTec.Finance.Trading.Indicators
 				validateMomentumStandardParameters (prices, nDay);
 
 				double [] temp = new double [nDay];
-				double [] retVal = new double [prices.Length - nDay];			
+				double [] retVal = new double [prices.Length - nDay + 1];			
 			
-				for(int j = 0; j < prices.Length - nDay; j++)
+				for(int j = 0; j <= prices.Length - nDay; j++)
 				{
 					for(int i = j; i < j + nDay; i++ )
 						temp[i - j] = prices[i];

@@ -51,7 +51,7 @@ namespace PrireTec.Finance.Trading.Indicators {
 		/// <param name="weights">An array of doubles of equal length to the historicalPrices array, specifying the weighting to be given
 		/// to each element of the historicalPrices array.</param>
 		/// <returns>The return is the weighted moving average, calculated as the sum of the element-by-element product of the two arrays
-		/// divided by their length.</returns>
+		/// divided by the sum of the weights.</returns>
 		[System.Web.Services.WebMethod(EnableSession=false)]
 		public double WeightedxDayMovingAverage (double[]historicalPrices, double[]weights) {
 			return reference.weightedxDayMovingAverage (historicalPrices, weights);
@@ -121,14 +121,12 @@ namespace PrireTec.Finance.Trading.Indicators {
 			/// midpoints 10, 12 and a result of 11.
 			/// </summary>
 			public virtual double medianMovingAverage (double[] historicalHigh, double[] historicalLow) {
-				// The lengths are compared before the null checks, so a null array raises
-				// NullReferenceException here rather than the ArgumentException below.
-				if (historicalHigh.Length!=historicalLow.Length)
-					throw new System.ArgumentException("The two arrays historicalHigh and HistoricalLow must have the same length");
 				if (historicalHigh==null || historicalHigh.Length==0)
 					throw new System.ArgumentException("The array historicalHigh is empty.");
 				if (historicalLow==null || historicalLow.Length==0)
 					throw new System.ArgumentException("The array historicalLow is empty.");
+				if (historicalHigh.Length!=historicalLow.Length)
+					throw new System.ArgumentException("The two arrays historicalHigh and HistoricalLow must have the same length");
 
 
 				double[] median = new double[historicalHigh.Length];
@@ -144,39 +142,41 @@ namespace PrireTec.Finance.Trading.Indicators {
 
 
 			/// <summary>
-			/// The product of all values is formed first and the n-th root taken after, so 2, 8
-			/// gives sqrt(16) = 4; a zero element makes the result zero.
+			/// The n-th root of the product, taken as the exponential of the mean logarithm so that
+			/// long series do not overflow: 2, 8 gives sqrt(16) = 4; a zero element makes the result
+			/// zero.
 			/// </summary>
 			public virtual double geometricMovingAverage (double[] historicalValue) {
 				if (historicalValue==null || historicalValue.Length==0)
 					throw new ArgumentException("The array historicalValue is empty.");
-				double p=1;
+				double p=0;
 				for (int i=0;i<historicalValue.Length;i++) {
-					p *= historicalValue[i];
+					p += Math.Log(historicalValue[i]);
 				}
-				// A negative product with an even length makes Math.Pow return NaN.
-				return Math.Pow(p,1.0/historicalValue.Length);
+				// A negative element has no logarithm, so the result is NaN.
+				return Math.Exp(p/historicalValue.Length);
 			}
 
 
 			/// <summary>
-			/// The weighted sum is divided by the element count, not by the sum of the weights, so
-			/// prices 10, 20 with weights 1, 3 give 70 / 2 = 35.
+			/// The weighted sum is divided by the sum of the weights, so prices 10, 20 with weights
+			/// 1, 3 give 70 / 4 = 17.5.
 			/// </summary>
 			public virtual double weightedxDayMovingAverage (double[]historicalPrices, double[]weights) {
-				// As in the median average, the length comparison runs before the null checks.
+				if (historicalPrices==null || historicalPrices.Length==0)
+					throw new System.ArgumentException("The historicalPrices array is empty.");
+				if (weights==null || weights.Length==0)
+					throw new System.ArgumentException("The weights array is empty.");
 				if (historicalPrices.Length!=weights.Length)
 					throw new System.ArgumentException("The historicalPrices and weights arrays must have identical lengths");
-				if (historicalPrices.Length==0 || historicalPrices==null)
-					throw new System.ArgumentException("The historicalPrices array is empty.");
-				if (weights.Length==0 || weights==null)
-					throw new System.ArgumentException("The weights array is empty.");
 
 				double weightedMovingAverage=0;
+				double weightTotal=0;
 				for (int i=0;i<historicalPrices.Length;i++) {
 					weightedMovingAverage += weights[i] * historicalPrices[i];
+					weightTotal += weights[i];
 				}
-				return weightedMovingAverage / historicalPrices.Length;
+				return weightedMovingAverage / weightTotal;
 			}
 
 
@@ -185,7 +185,7 @@ namespace PrireTec.Finance.Trading.Indicators {
 			/// 20, 30 give (10 + 40 + 90) / 6 = 23.33.
 			/// </summary>
 			public virtual double linearlyWeightedMovingAverage (double[] priceSeries) {
-				if (priceSeries.Length==0 || priceSeries==null)
+				if (priceSeries==null || priceSeries.Length==0)
 					throw new ArgumentException("The priceSeries array is empty.");
 
 				double[] weight = new double[priceSeries.Length];
@@ -198,9 +198,9 @@ namespace PrireTec.Finance.Trading.Indicators {
 					tmp += weight[i];
 	
 				int n=priceSeries.Length;
-				// The divisor is the sum of the weights 1..n, computed in int; n*(n+1) is exact
-				// only while it fits in 32 bits.
-				double tmp2 = (n * (n+1)) / 2;
+				// The divisor is the sum of the weights 1..n, computed in double so that long
+				// series do not overflow.
+				double tmp2 = (n * (n+1.0)) / 2;
 	
 				return tmp/tmp2;
 				}
@@ -213,7 +213,7 @@ namespace PrireTec.Finance.Trading.Indicators {
 				/// </summary>
 				public virtual double exponentiallyWeightedMovingAverage (
 					double[] timeSeries, double smoothingFactor) {
-					if (timeSeries.Length==0 || timeSeries==null)
+					if (timeSeries==null || timeSeries.Length==0)
 						throw new System.ArgumentException("The timeSeries array is empty.");
 					// The factor must lie in [0,1]; 0 always returns 0, and 1 returns only the
 					// last element.

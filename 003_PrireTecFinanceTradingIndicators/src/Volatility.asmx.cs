@@ -180,10 +180,11 @@ namespace PrireTec.Finance.Trading.Indicators
 
 			        double [] modifiedPrices = new double[assetPrices.Length];
 
-			        // Dividend i is added to price i before the ratios are taken, so it raises the
-			        // ratio in which that price is the numerator.
-			        for(int i = 0; i < assetPrices.Length; i++)
-				        modifiedPrices[i] = assetPrices[i] + dividendsPaid[i];
+			        // Dividend i is added to price i in the ratio in which that price is the
+			        // numerator only: the series is chained back from the last price so that each
+			        // ratio is (price + dividend) / the price one step later.
+			        for(int i = assetPrices.Length; i-- > 0; )
+				        modifiedPrices[i] = (i == assetPrices.Length - 1) ? assetPrices[i] : modifiedPrices[i + 1] * (assetPrices[i] + dividendsPaid[i]) / assetPrices[i + 1];
 
 			        return historicalEstimate(modifiedPrices);
 		        }
@@ -289,9 +290,9 @@ namespace PrireTec.Finance.Trading.Indicators
 				        throw new ArgumentException("The length of the moving average must not exceed the length of the " +
 					        "lows or highs array");
 	
-			        if (noOfPeriods < 0)
+			        if (noOfPeriods < 1)
 				        throw new ArgumentException("The noOfPeriods parameter must me a strictly positive number (" 
-					        + noOfPeriods + "< 0)");
+					        + noOfPeriods + "< 1)");
 
 			        if (noOfPeriods > lows.Length)
 				        throw new ArgumentException("The noOfPeriods value must not exceed the length of the highs or lows array");

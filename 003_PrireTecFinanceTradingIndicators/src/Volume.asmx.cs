@@ -132,10 +132,10 @@ namespace PrireTec.Finance.Trading.Indicators
 				    if(volumes[i] < 0)
 					    throw new ArgumentException("An element of the volumes array is a strictly negative number.");
 
-			    // retVal has full length, but its last slot is never written and stays 0, while
-			    // the oldest value is seeded into temp.
+			    // The oldest value is seeded into temp and is the last slot's value.
 			    double [] retVal = new double [volumes.Length];	
 			    double temp = volumes[volumes.Length - 1];			
+			    retVal[volumes.Length - 1] = temp;
 
 			    for(int i = volumes.Length - 1 ; i-- > 0; )
 				    if(volumes[i] > volumes[i+1])

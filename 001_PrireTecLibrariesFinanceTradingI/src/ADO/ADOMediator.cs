@@ -418,7 +418,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 								// one-dimensional array parameter that follows it.
 								if (!parsedArrayParameter && arrayIndex < c) 
 								{
-									for(int i = 0; i < arrayColumnPositionOffset; i++) ((ArrayList) ((Array) parameters[arrayIndex]).GetValue(i)).Add(getByType(reader, colIndex + i, arrayType));
+									for(int i = 0; i < arrayColumnPositionOffset; i++) ((ArrayList) ((Array) parameters[arrayIndex]).GetValue(i)).Add(getByType(reader, columnIds[arrayIndex] + i, arrayType));
 									parsedArrayParameter = true;
 								}
 
@@ -596,7 +596,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 								int colIndex = columnIds[c];
 								if (!parsedArrayParameter && arrayIndex < c) 
 								{
-									for(int i = 0; i < arrayColumnPositionOffset; i++) ((ArrayList) ((Array) parameters[arrayIndex]).GetValue(i)).Add(getByType(reader, colIndex + i, arrayType));
+									for(int i = 0; i < arrayColumnPositionOffset; i++) ((ArrayList) ((Array) parameters[arrayIndex]).GetValue(i)).Add(getByType(reader, columnIds[arrayIndex] + i, arrayType));
 									parsedArrayParameter = true;
 								}
 
@@ -755,192 +755,201 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 			IDbCommand inCommand = inputConnection.CreateCommand();
 			inCommand.CommandText = inputQuery;
 			IDataReader reader = inCommand.ExecuteReader();
-			//Retrieve the number of columns returned by the query.
-			int noCols = reader.FieldCount;
-			String[] colNames = new String[noCols];
-			for(int i = 0; i < noCols; i++) colNames[i] = reader.GetName(i);
-
-			ArrayList allIndexArrayList = new ArrayList();
-			for(int i = 0; i < noCols; i++) allIndexArrayList.Add(i);
-			for(int xx = 0; xx < inputOutputPairs.Length; xx++) 
+			try
 			{
-				Object colOrIndex = inputOutputPairs[xx][1];
-				int columnIndex = -1;
-				try 
+				//Retrieve the number of columns returned by the query.
+				int noCols = reader.FieldCount;
+				String[] colNames = new String[noCols];
+				for(int i = 0; i < noCols; i++) colNames[i] = reader.GetName(i);
+
+				ArrayList allIndexArrayList = new ArrayList();
+				for(int i = 0; i < noCols; i++) allIndexArrayList.Add(i);
+				for(int xx = 0; xx < inputOutputPairs.Length; xx++) 
 				{
-					// An entry can give either a column index or a column name. A name that cannot
-					// be converted is resolved to its index and written back into the pair.
-					columnIndex = Convert.ToInt32(colOrIndex);
-				} 
-				catch(System.Exception) 
-				{
-					// A name that is not found gives -1 and is rejected by the range check below.
-					// A non-string that cannot be converted keeps -1 and is rejected the same way.
-					if (colOrIndex.GetType().Equals(typeof(System.String))) 
+					Object colOrIndex = inputOutputPairs[xx][1];
+					int columnIndex = -1;
+					try 
 					{
-						columnIndex = System.Array.IndexOf(colNames, colOrIndex);
-						inputOutputPairs[xx][1] = columnIndex;
-					}
-				}
-				// Removes the column by value. The remaining columns, in order, become the
-				// method's arguments.
-				if (columnIndex >= 0 && columnIndex < noCols)
-					allIndexArrayList.Remove(columnIndex);
-				else throw new ADOMediatorException("Column " + colOrIndex + " is not returned by the input query.");
-			}
-			int remCols = allIndexArrayList.Count;
-			int[] colIndArray = (int[]) allIndexArrayList.ToArray(typeof(int));
-
-			//Identify the method in the object.
-			System.Reflection.MethodInfo method = identifyMethod(methodName, remCols);
-			if (method != null) {
-				String[] resultParams = null;
-				int[] resultColumns = null;
-				//Setup the output parameters.
-				if (resultParameters.GetType().Equals(typeof(System.String))) resultParams = new System.String[] { (System.String) resultParameters };
-				else if (resultParameters.GetType().Equals(typeof(System.String[]))) resultParams = (System.String[]) resultParameters;
-				else if (resultParameters.GetType().Equals(typeof(System.Int32))) resultColumns = new System.Int32[] { (System.Int32) resultParameters };
-				else if (resultParameters.GetType().Equals(typeof(System.Int32[]))) resultColumns = (System.Int32[]) resultParameters;
-				else throw new ADOMediatorException("Result Parameters should either be defined as an array of String values or integer values.");
-
-				int[] argsColArray = null;
-				IDbDataParameter[] argsParArray = null;
-				int noArgs = 0;
-				if (resultColumns != null) 
-				{
-					argsColArray = new int[resultColumns.Length + inputOutputPairs.Length];
-					argsParArray = new IDbDataParameter[resultColumns.Length + inputOutputPairs.Length];
-					resultParams = new String[resultColumns.Length];
-					for(int i = 0; i < resultColumns.Length; i++) resultParams[i] = INDEXED_NAMED_PARAM_PREFIX + i;
-				}
-				//Number of result parameters.
-				int resultLength = resultParams.Length;
-				//Create update command.
-				IDbCommand outCommand = outputConnection.CreateCommand();
-				outCommand.CommandText = outputQuery;
-
-				//Identify command parameter type.
-				if (storedProcedure) outCommand.CommandType = CommandType.StoredProcedure;
-
-				//Check the method parameters
-				System.Reflection.ParameterInfo[] arguments = method.GetParameters();
-				System.Type[] paramTypes = new System.Type[arguments.Length];
-				for (int i = 0; i < arguments.Length; paramTypes[i] = arguments[i].ParameterType, i++);
-				// The arguments come from the non-pair columns by position.
-				remCols = paramTypes.Length;
-
-				int readerRows = 0;
-				while(reader.Read()) {
-					//Read the input data to be sent to the specific method
-					Object[] parameters = new Object[remCols];
-					Object value = null;
-					for (int c = 0; c < remCols; c++) {
-						parameters[c] = getByType(reader, colIndArray[c], paramTypes[c]);
-					}
-					//Invoke the method.
-					readerRows++;
-					try
+						// An entry can give either a column index or a column name. A name that cannot
+						// be converted is resolved to its index and written back into the pair.
+						columnIndex = Convert.ToInt32(colOrIndex);
+					} 
+					catch(System.Exception) 
 					{
-						value = method.Invoke(this.reference, parameters);
-					}
-					catch(System.Exception e) 
-					{
-						throw new ADOMediatorException("Method " + methodName + " failed while invoking row " + readerRows + ". Nested exception is: " + e);
-					}
-
-					// The first row builds the parameter collection. In indexed mode the
-					// parameters are collected first and added after sorting.
-					if (readerRows == 1) 
-					{
-						for(int i = 0; i < resultLength; i++) 
+						// A name that is not found gives -1 and is rejected by the range check below.
+						// A non-string that cannot be converted keeps -1 and is rejected the same way.
+						if (colOrIndex.GetType().Equals(typeof(System.String))) 
 						{
-							IDbDataParameter idp = outCommand.CreateParameter();
-							idp.Direction = ParameterDirection.Input;
-							idp.ParameterName = resultParams[i];
-							if (argsParArray == null) outCommand.Parameters.Add(idp);
-							else 
+							columnIndex = System.Array.IndexOf(colNames, colOrIndex);
+							inputOutputPairs[xx][1] = columnIndex;
+						}
+					}
+					// Removes the column by value. The remaining columns, in order, become the
+					// method's arguments.
+					if (columnIndex >= 0 && columnIndex < noCols)
+						allIndexArrayList.Remove(columnIndex);
+					else throw new ADOMediatorException("Column " + colOrIndex + " is not returned by the input query.");
+				}
+				int remCols = allIndexArrayList.Count;
+				int[] colIndArray = (int[]) allIndexArrayList.ToArray(typeof(int));
+
+				//Identify the method in the object.
+				System.Reflection.MethodInfo method = identifyMethod(methodName, remCols);
+				if (method != null) {
+					String[] resultParams = null;
+					int[] resultColumns = null;
+					//Setup the output parameters.
+					if (resultParameters.GetType().Equals(typeof(System.String))) resultParams = new System.String[] { (System.String) resultParameters };
+					else if (resultParameters.GetType().Equals(typeof(System.String[]))) resultParams = (System.String[]) resultParameters;
+					else if (resultParameters.GetType().Equals(typeof(System.Int32))) resultColumns = new System.Int32[] { (System.Int32) resultParameters };
+					else if (resultParameters.GetType().Equals(typeof(System.Int32[]))) resultColumns = (System.Int32[]) resultParameters;
+					else throw new ADOMediatorException("Result Parameters should either be defined as an array of String values or integer values.");
+
+					int[] argsColArray = null;
+					IDbDataParameter[] argsParArray = null;
+					int noArgs = 0;
+					if (resultColumns != null) 
+					{
+						argsColArray = new int[resultColumns.Length + inputOutputPairs.Length];
+						argsParArray = new IDbDataParameter[resultColumns.Length + inputOutputPairs.Length];
+						resultParams = new String[resultColumns.Length];
+						for(int i = 0; i < resultColumns.Length; i++) resultParams[i] = INDEXED_NAMED_PARAM_PREFIX + i;
+					}
+					//Number of result parameters.
+					int resultLength = resultParams.Length;
+					//Create update command.
+					IDbCommand outCommand = outputConnection.CreateCommand();
+					outCommand.CommandText = outputQuery;
+
+					//Identify command parameter type.
+					if (storedProcedure) outCommand.CommandType = CommandType.StoredProcedure;
+
+					//Check the method parameters
+					System.Reflection.ParameterInfo[] arguments = method.GetParameters();
+					System.Type[] paramTypes = new System.Type[arguments.Length];
+					for (int i = 0; i < arguments.Length; paramTypes[i] = arguments[i].ParameterType, i++);
+					// The arguments come from the non-pair columns by position.
+					remCols = paramTypes.Length;
+
+					int readerRows = 0;
+					while(reader.Read()) {
+						//Read the input data to be sent to the specific method
+						Object[] parameters = new Object[remCols];
+						Object value = null;
+						for (int c = 0; c < remCols; c++) {
+							parameters[c] = getByType(reader, colIndArray[c], paramTypes[c]);
+						}
+						//Invoke the method.
+						readerRows++;
+						try
+						{
+							value = method.Invoke(this.reference, parameters);
+						}
+						catch(System.Exception e) 
+						{
+							throw new ADOMediatorException("Method " + methodName + " failed while invoking row " + readerRows + ". Nested exception is: " + e);
+						}
+
+						// The first row builds the parameter collection. In indexed mode the
+						// parameters are collected first and added after sorting.
+						if (readerRows == 1) 
+						{
+							for(int i = 0; i < resultLength; i++) 
 							{
-								argsColArray[noArgs] = resultColumns[i];
-								argsParArray[noArgs++] = idp;
+								IDbDataParameter idp = outCommand.CreateParameter();
+								idp.Direction = ParameterDirection.Input;
+								idp.ParameterName = resultParams[i];
+								if (argsParArray == null) outCommand.Parameters.Add(idp);
+								else 
+								{
+									argsColArray[noArgs] = resultColumns[i];
+									argsParArray[noArgs++] = idp;
+								}
+							}
+							for(int i = 0; i < inputOutputPairs.Length; i++) 
+							{
+								IDbDataParameter idp = outCommand.CreateParameter();
+								idp.Direction = ParameterDirection.Input;
+								if (argsParArray == null) 
+								{
+									idp.ParameterName = (System.String) inputOutputPairs[i][0];
+									outCommand.Parameters.Add(idp);
+								}
+								else 
+								{
+									try 
+									{
+										// In indexed mode every pair's first element must be an Int32
+										// position. That position is then replaced by the generated
+										// parameter name for later rows.
+										argsColArray[noArgs] = (System.Int32) inputOutputPairs[i][0];
+									}
+									catch(System.InvalidCastException)
+									{
+										throw new ADOMediatorException("Named parameters cannot be used together with indexed parameters in the inputOutputPairs array.");
+									}
+									idp.ParameterName = INDEXED_NAMED_PARAM_PREFIX + noArgs;
+									argsParArray[noArgs++] = idp;
+									inputOutputPairs[i][0] = idp.ParameterName;
+								}
+							}
+							if (argsParArray != null) 
+							{
+								// Sorts the parameters by their target position so that positional
+								// providers receive them in column order.
+								Array.Sort(argsColArray, argsParArray);
+								for(int i = 0; i < noArgs; i++) outCommand.Parameters.Add(argsParArray[i]);
 							}
 						}
+						if (value == null) 
+						{
+							for(int i = 0; i < resultLength; i++) setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[i]], DBNull.Value);
+						}
+						else if (resultLength > 1) 
+						{
+							if (value.GetType().IsArray) 
+							{
+								System.Array arrayResult = (System.Array) value;
+								if (arrayResult.GetType().GetElementType().IsArray) throw new ADOMediatorException("Method returned an array of two or more dimensions. Only non-array and one-dimensional array values are supported");
+								else if (arrayResult.Length >= resultLength) 
+								{
+									for(int c = 0; c < resultLength; c++) setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[c]], arrayResult.GetValue(c));
+								}
+								else throw new ADOMediatorException("Result of method " + methodName + " incompatible with output query on row " + readerRows + " (array length and number of parameters do not match: " + arrayResult.Length + "<" + resultLength + ")");
+							}
+							else throw new ADOMediatorException("More than one named parameters in the output query, but method " + methodName + " did not return an array on row " + readerRows + ".");
+						}
+						else if (resultLength == 1) 
+						{
+							setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[0]], value);
+						}
+						else throw new ADOMediatorException("Result named parameters not specified. Please specify at least one output query IN parameter where to place the result.");
+						// The pair's second element was normalised to an int above, so the unboxing
+						// cast works for both name and index inputs.
 						for(int i = 0; i < inputOutputPairs.Length; i++) 
 						{
-							IDbDataParameter idp = outCommand.CreateParameter();
-							idp.Direction = ParameterDirection.Input;
-							if (argsParArray == null) 
-							{
-								idp.ParameterName = (System.String) inputOutputPairs[i][0];
-								outCommand.Parameters.Add(idp);
-							}
-							else 
-							{
-								try 
-								{
-									// In indexed mode every pair's first element must be an Int32
-									// position. That position is then replaced by the generated
-									// parameter name for later rows.
-									argsColArray[noArgs] = (System.Int32) inputOutputPairs[i][0];
-								}
-								catch(System.InvalidCastException)
-								{
-									throw new ADOMediatorException("Named parameters cannot be used together with indexed parameters in the inputOutputPairs array.");
-								}
-								idp.ParameterName = INDEXED_NAMED_PARAM_PREFIX + noArgs;
-								argsParArray[noArgs++] = idp;
-								inputOutputPairs[i][0] = idp.ParameterName;
-							}
+							((IDbDataParameter) outCommand.Parameters[(System.String)inputOutputPairs[i][0]]).Value = reader.GetValue((System.Int32)inputOutputPairs[i][1]);
 						}
-						if (argsParArray != null) 
-						{
-							// Sorts the parameters by their target position so that positional
-							// providers receive them in column order.
-							Array.Sort(argsColArray, argsParArray);
-							for(int i = 0; i < noArgs; i++) outCommand.Parameters.Add(argsParArray[i]);
-						}
-					}
-					if (value == null) 
-					{
-						for(int i = 0; i < resultLength; i++) setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[i]], DBNull.Value);
-					}
-					else if (resultLength > 1) 
-					{
-						if (value.GetType().IsArray) 
-						{
-							System.Array arrayResult = (System.Array) value;
-							if (arrayResult.GetType().GetElementType().IsArray) throw new ADOMediatorException("Method returned an array of two or more dimensions. Only non-array and one-dimensional array values are supported");
-							else if (arrayResult.Length >= resultLength) 
-							{
-								for(int c = 0; c < resultLength; c++) setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[c]], arrayResult.GetValue(c));
-							}
-							else throw new ADOMediatorException("Result of method " + methodName + " incompatible with output query on row " + readerRows + " (array length and number of parameters do not match: " + arrayResult.Length + "<" + resultLength + ")");
-						}
-						else throw new ADOMediatorException("More than one named parameters in the output query, but method " + methodName + " did not return an array on row " + readerRows + ".");
-					}
-					else if (resultLength == 1) 
-					{
-						setParamValueAndType((IDbDataParameter) outCommand.Parameters[resultParams[0]], value);
-					}
-					else throw new ADOMediatorException("Result named parameters not specified. Please specify at least one output query IN parameter where to place the result.");
-					// The pair's second element was normalised to an int above, so the unboxing
-					// cast works for both name and index inputs.
-					for(int i = 0; i < inputOutputPairs.Length; i++) 
-					{
-						((IDbDataParameter) outCommand.Parameters[(System.String)inputOutputPairs[i][0]]).Value = reader.GetValue((System.Int32)inputOutputPairs[i][1]);
-					}
 
-					if (readerRows == 1) 
-					{
-						// Prepared once, after every parameter has been added.
-						outCommand.Prepare();
+						if (readerRows == 1) 
+						{
+							// Prepared once, after every parameter has been added.
+							outCommand.Prepare();
+						}
+						outCommand.ExecuteNonQuery();
 					}
-					outCommand.ExecuteNonQuery();
 				}
-				// The reader is closed only on success. An exception in this method leaves it
-				// open.
-				reader.Close();
+				else throw new ADOMediatorException("Method " + methodName + " with " + noCols + " or less than " + noCols + " parameters could not be found.");
 			}
-			else throw new ADOMediatorException("Method " + methodName + " with " + noCols + " or less than " + noCols + " parameters could not be found.");
+			finally
+			{
+				// Closed on success and on any exception, so the input connection is left free.
+				try
+				{
+					reader.Close();
+				}
+				catch {}
+			}
 		}
 
 		/// <summary>Invokes a multiple-row method with zero or more parameters and returns the result.</summary>
@@ -951,56 +960,62 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 		{
 			IDataReader reader = null;
 
-			IDbCommand inCommand = inputConnection.CreateCommand();
-			//Set the SQL text in the input and output commands.
-			inCommand.CommandText = inputQuery;
-
-			//Retrieve the number of columns returned by the query.
-			reader = inCommand.ExecuteReader();
-			int paramLength = reader.FieldCount;
-
-			//Identify the method in the object.
-			System.Reflection.MethodInfo method = identifyMethod(methodName, paramLength);
-			if (method != null) 
+			try
 			{
-				ArrayList arrayList = new ArrayList();
-				//Check the method parameters
-				System.Reflection.ParameterInfo[] arguments = method.GetParameters();
-				System.Type[] paramTypes = new System.Type[arguments.Length];
-				for (int i = 0; i < arguments.Length; paramTypes[i] = arguments[i].ParameterType, i++);
+				IDbCommand inCommand = inputConnection.CreateCommand();
+				//Set the SQL text in the input and output commands.
+				inCommand.CommandText = inputQuery;
 
-				int methodParamLength = paramTypes.Length;
-				int readerRows = 0;
-				// Each row calls the method once, and each result is added to the output in row
-				// order. An empty query gives an empty array.
-				while(reader.Read()) 
+				//Retrieve the number of columns returned by the query.
+				reader = inCommand.ExecuteReader();
+				int paramLength = reader.FieldCount;
+
+				//Identify the method in the object.
+				System.Reflection.MethodInfo method = identifyMethod(methodName, paramLength);
+				if (method != null) 
 				{
-					Object[] parameters = new Object[methodParamLength];
-					Object value = null;
-					for (int c = 0; c < methodParamLength; c++) {
-						parameters[c] = getByType(reader, c, paramTypes[c]);
-					}
-					//Invoke the method.
-					readerRows++;
-					try
+					ArrayList arrayList = new ArrayList();
+					//Check the method parameters
+					System.Reflection.ParameterInfo[] arguments = method.GetParameters();
+					System.Type[] paramTypes = new System.Type[arguments.Length];
+					for (int i = 0; i < arguments.Length; paramTypes[i] = arguments[i].ParameterType, i++);
+
+					int methodParamLength = paramTypes.Length;
+					int readerRows = 0;
+					// Each row calls the method once, and each result is added to the output in row
+					// order. An empty query gives an empty array.
+					while(reader.Read()) 
 					{
-						value = method.Invoke(this.reference, parameters);
+						Object[] parameters = new Object[methodParamLength];
+						Object value = null;
+						for (int c = 0; c < methodParamLength; c++) {
+							parameters[c] = getByType(reader, c, paramTypes[c]);
+						}
+						//Invoke the method.
+						readerRows++;
+						try
+						{
+							value = method.Invoke(this.reference, parameters);
+						}
+						catch(System.Exception e) 
+						{
+							throw new ADOMediatorException("Method " + methodName + " failed while invoking row " + readerRows + ". Nested exception is: " + e);
+						}
+						arrayList.Add(value);
 					}
-					catch(System.Exception e) 
-					{
-						throw new ADOMediatorException("Method " + methodName + " failed while invoking row " + readerRows + ". Nested exception is: " + e);
-					}
-					arrayList.Add(value);
+					return arrayList.ToArray();
 				}
-				try 
+				else throw new ADOMediatorException("Method " + methodName + " with " + paramLength + " or less than " + paramLength + " parameters could not be found.");
+			}
+			finally
+			{
+				// Closed on success and on any exception, so the input connection is left free.
+				try
 				{
-					// Reached only on success. A failed invoke leaves the reader open.
 					reader.Close();
 				}
-				catch(System.Exception) {}
-				return arrayList.ToArray();
+				catch {}
 			}
-			else throw new ADOMediatorException("Method " + methodName + " with " + paramLength + " or less than " + paramLength + " parameters could not be found.");
 		}
 
 		/// <summary>Invokes a single-row method with zero or more parameters and stores the result in the
