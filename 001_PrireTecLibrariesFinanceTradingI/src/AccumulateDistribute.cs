@@ -66,8 +66,6 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 					if (volume[j] < 0)
 						throw new ArgumentException ("An element of the volume array is a strictly negative number.");
 				}
-				double ad = 0.0;
-				
 				double highMaxPeriod = 0.0;
 				double lowMinPeriod = double.MaxValue;
 				double volumeTotal = 0.0;
@@ -84,9 +82,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 					volumeTotal += volume[i];	
 				}
 				
-				ad = accumulationDistribution(highMaxPeriod, lowMinPeriod, volumeTotal);
-				
-				return ad;				
+				return accumulationDistribution(highMaxPeriod, lowMinPeriod, volumeTotal);
 			}
 									
 			public virtual double accumulationDistributionChange(double yesterdaysValue, double todaysValue) {
@@ -149,8 +145,6 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			/// total volume of zero, makes the result NaN or infinite.
 			/// </summary>
 			public virtual double chaikinMoneyFlow(double[] high, double[] low, double[] close, double[] volume) {
-				double chi;
-				
 				if ((high.Length != low.Length) || (low.Length != close.Length) || (close.Length != volume.Length))
 					throw new ArgumentException("The three arrays high, low, close, volume do not have the same length");
 					
@@ -183,9 +177,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 					totalVolume += volume[i];
 				}
 				
-				chi = totalMoneyFlowVolume / totalVolume;
-				
-				return chi;	
+				return totalMoneyFlowVolume / totalVolume;
 			}
 			
 			/// <summary>

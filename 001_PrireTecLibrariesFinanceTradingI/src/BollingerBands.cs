@@ -88,12 +88,10 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 					
 				int i;
 				double sum;
-				double arithmeticMean;
 				sum = 0.0;
 				for (i=0;i<aSet.Length;i++) 
 					sum += aSet[i];
-				arithmeticMean = sum/aSet.Length;
-				return (arithmeticMean);	
+				return (sum/aSet.Length);	
 			}
 			
 			/// <summary>

@@ -120,8 +120,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			/// </summary>
 			private MovingAverageProxy createMovingAverageInstance() {
 				try {
-					MovingAverageProxy result = new MovingAverageProxy ();
-					return result;
+					return new MovingAverageProxy ();
 				}
 				catch (Exception innerException) {
 					throw new ReferencedServiceException("Exception caught while instantiating the MovingAverage class. " + 
@@ -219,9 +218,8 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 					throw new ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
 					
 				double a = Math.Max(todaysHigh - todaysLow, Math.Abs(todaysHigh - yesterdaysClose));
-				double b = Math.Max(a,Math.Abs(todaysLow - yesterdaysClose));
 					
-				return b;
+				return Math.Max(a,Math.Abs(todaysLow - yesterdaysClose));
 			}
 			
 			/// <summary>
@@ -323,10 +321,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 			/// both inputs are zero the result is NaN.
 			/// </summary>
 			public virtual double directionalMotion(double plusDirectionalMovement, double minusDirectionalMovement) {
-				double minus = minusDirectionalMovement;
-				double plus = plusDirectionalMovement;
-				
-				return ((plus - minus) / (plus + minus)) * 100.0;
+				return ((plusDirectionalMovement - minusDirectionalMovement) / (plusDirectionalMovement + minusDirectionalMovement)) * 100.0;
 			}
 			
 			/// <summary>

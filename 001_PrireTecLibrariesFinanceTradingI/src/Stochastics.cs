@@ -54,9 +54,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators
             {
                 try
                 {
-                    MovingAverageProxy _movingaverage = new MovingAverageProxy();
-
-                    return _movingaverage;
+                    return new MovingAverageProxy();
                 }
                 catch (Exception e)
                 {

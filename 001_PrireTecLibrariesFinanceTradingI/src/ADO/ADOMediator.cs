@@ -47,7 +47,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 				if (inputConnectionDriver != null && inputConnectionString != null)
 				{
 					//Get default constructor and create instance.
-					System.Reflection.ConstructorInfo constructorInfo = ((System.Type) inputConnectionDriver).GetConstructor(new System.Type[] { });
+					System.Reflection.ConstructorInfo constructorInfo = inputConnectionDriver.GetConstructor(new System.Type[] { });
 					// The driver type needs a public parameterless constructor and must implement
 					// IDbConnection. If not, the failure here is wrapped in the catch below.
 					this.inputConnection = (IDbConnection) constructorInfo.Invoke(null);
@@ -59,7 +59,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 				if (outputConnectionDriver != null && outputConnectionString != null)
 				{
 					//Get default constructor and create instance.
-					System.Reflection.ConstructorInfo constructorInfo = ((System.Type) outputConnectionDriver).GetConstructor(new System.Type[] { });
+					System.Reflection.ConstructorInfo constructorInfo = outputConnectionDriver.GetConstructor(new System.Type[] { });
 					this.outputConnection = (IDbConnection) constructorInfo.Invoke(null);
 					//Set the connection String.
 					this.outputConnection.ConnectionString = outputConnectionString;
@@ -129,7 +129,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 				if (inputConnectionDriver != null && inputConnectionString != null)
 				{
 					//Get default constructor and create instance.
-					System.Reflection.ConstructorInfo constructorInfo = ((System.Type) inputConnectionDriver).GetConstructor(new System.Type[] { });
+					System.Reflection.ConstructorInfo constructorInfo = inputConnectionDriver.GetConstructor(new System.Type[] { });
 					temp = (IDbConnection) constructorInfo.Invoke(null);
 					//Set the connection String.
 					temp.ConnectionString = inputConnectionString;
@@ -171,7 +171,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 				if (outputConnectionDriver != null && outputConnectionString != null)
 				{
 					//Get default constructor and create instance.
-					System.Reflection.ConstructorInfo constructorInfo = ((System.Type) outputConnectionDriver).GetConstructor(new System.Type[] { });
+					System.Reflection.ConstructorInfo constructorInfo = outputConnectionDriver.GetConstructor(new System.Type[] { });
 					temp = (IDbConnection) constructorInfo.Invoke(null);
 					//Set the connection String.
 					temp.ConnectionString = outputConnectionString;
@@ -764,9 +764,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 
 				ArrayList allIndexArrayList = new ArrayList();
 				for(int i = 0; i < noCols; i++) allIndexArrayList.Add(i);
-				for(int xx = 0; xx < inputOutputPairs.Length; xx++) 
+				for(int pairIndex = 0; pairIndex < inputOutputPairs.Length; pairIndex++) 
 				{
-					Object colOrIndex = inputOutputPairs[xx][1];
+					Object colOrIndex = inputOutputPairs[pairIndex][1];
 					int columnIndex = -1;
 					try 
 					{
@@ -781,7 +781,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators.ADO {
 						if (colOrIndex.GetType().Equals(typeof(System.String))) 
 						{
 							columnIndex = System.Array.IndexOf(colNames, colOrIndex);
-							inputOutputPairs[xx][1] = columnIndex;
+							inputOutputPairs[pairIndex][1] = columnIndex;
 						}
 					}
 					// Removes the column by value. The remaining columns, in order, become the
