@@ -105,13 +105,13 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				if ((smoothingFactor < 0) || (smoothingFactor > 1))
 					throw new ArgumentException("The value given for the smoothing factor must lie within the closed interval [0,1].");
 					
-				double[] high32 = new double[3];
-				double[] low32 = new double[3];
-				double[] volume32 = new double[3];
+				double[] high3 = new double[3];
+				double[] low3 = new double[3];
+				double[] volume3 = new double[3];
 				for (int i=0;i<3;i++) {
-					high32[i]=high[high.Length-3+i];
-					low32[i]=low[low.Length-3+i];
-					volume32[i]=volume[volume.Length-3+i];
+					high3[i]=high[high.Length-3+i];
+					low3[i]=low[low.Length-3+i];
+					volume3[i]=volume[volume.Length-3+i];
 				}
 				
 				double[] high10 = new double[10];
@@ -128,7 +128,7 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				double[] ad3 = new double[3];
 							
 				for (int i=0;i<3;i++) 
-					ad3[i]=accumulationDistribution(high32[i],low32[i],volume32[i]);
+					ad3[i]=accumulationDistribution(high3[i],low3[i],volume3[i]);
 				for (int i=0;i<10;i++) 
 					ad10[i]=accumulationDistribution(high10[i],low10[i],volume10[i]);
 				

@@ -120,34 +120,34 @@ namespace PrireTec.Finance.Trading.Indicators
       if (high.Length<10)
         throw new System.ArgumentException("The three arrays high, low, volume must have at least 10 elements.");
       
-      double[] highs = new double[3];
-      double[] lows = new double[3];
-      double[] vols = new double[3];
+      double[] high3 = new double[3];
+      double[] low3 = new double[3];
+      double[] volume3 = new double[3];
       for (int i=0; i<3; i++)
       {
-        highs[i]=high[high.Length-3+i];
-        lows[i]=low[low.Length-3+i];
-        vols[i]=volume[volume.Length-3+i];
+        high3[i]=high[high.Length-3+i];
+        low3[i]=low[low.Length-3+i];
+        volume3[i]=volume[volume.Length-3+i];
       }
-      double[] hi = new double[10];
-      double[] lo = new double[10];
-      double[] vo = new double[10];
+      double[] high10 = new double[10];
+      double[] low10 = new double[10];
+      double[] volume10 = new double[10];
       for (int i=0; i<10; i++)
       {
-        hi[i]=high[high.Length-10+i];
-        lo[i]=low[low.Length-10+i];
-        vo[i]=volume[volume.Length-10+i];
+        high10[i]=high[high.Length-10+i];
+        low10[i]=low[low.Length-10+i];
+        volume10[i]=volume[volume.Length-10+i];
       }
-      double[] adPer = new double[10];
-      double[] adPeriodVals = new double[3];
+      double[] ad10 = new double[10];
+      double[] ad3 = new double[3];
       for (int i=0;i<3;i++)
-	    	adPeriodVals[i]=this.accumulationDistribution(highs[i], lows[i], vols[i]);
+	    	ad3[i]=this.accumulationDistribution(high3[i], low3[i], volume3[i]);
     	for (int i=0;i<10;i++)
-	    	adPer[i]=this.accumulationDistribution(hi[i],lo[i],vo[i]);
+	    	ad10[i]=this.accumulationDistribution(high10[i],low10[i],volume10[i]);
 	    
 	    // Returns the weighted average of the last 3 daily values minus that of the last 10,
 	    // both with the same smoothing factor.
-	    double val = (this.exponentiallyWeightedMovingAverage(adPeriodVals,smoothingFactor)-this.exponentiallyWeightedMovingAverage(adPer,smoothingFactor));
+	    double val = (this.exponentiallyWeightedMovingAverage(ad3,smoothingFactor)-this.exponentiallyWeightedMovingAverage(ad10,smoothingFactor));
     	return val;
     }
 
