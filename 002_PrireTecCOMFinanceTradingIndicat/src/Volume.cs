@@ -82,20 +82,20 @@ namespace PrireTec.COM.Finance.Trading.Indicators
 			public virtual double[] positiveVolumeIndex(double[] closes, double[] volumes) {
 				validateVolumeStandardParameters(closes,volumes);
 				double[] positiveVolumeIndex = new double[volumes.Length-1];
-				double backTimeNvi = volumes[volumes.Length-1];
+				double backTimePvi = volumes[volumes.Length-1];
 				int time = volumes.Length-1;
 				while(--time>=0) {
 					// When the volume is equal or lower, the previous value is carried forward
 					// unchanged.
 					if(volumes[time]<=volumes[time+1])
 						{
-						positiveVolumeIndex[time]=backTimeNvi;
+						positiveVolumeIndex[time]=backTimePvi;
 						}
 					else {
 						// This applies the same scaling as the negative index, but only on days
 						// when the volume rose.
-						positiveVolumeIndex[time] = backTimeNvi+(closes[time]-closes[time+1])/closes[time+1]*backTimeNvi;
-						backTimeNvi = positiveVolumeIndex[time];
+						positiveVolumeIndex[time] = backTimePvi+(closes[time]-closes[time+1])/closes[time+1]*backTimePvi;
+						backTimePvi = positiveVolumeIndex[time];
 						}
 					}
 				return positiveVolumeIndex;

@@ -68,20 +68,20 @@ namespace PrireTec.Finance.Trading.Indicators
 			    double [] retVal = new double [volumes.Length - 1];	
 			    // The index starts from the volume of the oldest period, not from a fixed base
 			    // value.
-			    double temp = volumes[volumes.Length - 1];			
+			    double backTimeNvi = volumes[volumes.Length - 1];			
 
 			    // The loop walks from older to newer, leaving retVal one element shorter than the
 			    // input. The index changes only when volume drops compared with the older period.
 			    for(int i = volumes.Length - 1 ; i-- > 0; )
 				    
 				    if(volumes[i]>=volumes[i+1])
-					    retVal[i] = temp;							
+					    retVal[i] = backTimeNvi;							
 				    else
 				    {
 					    // Applies the percentage price change, e.g. an index of 1000 with closes
 					    // 100 then 105 gives 1050.
-					    retVal[i] = temp + (((closes[i] - closes[i + 1])/closes[i + 1]) * temp);
-					    temp = retVal[i];
+					    retVal[i] = backTimeNvi + (((closes[i] - closes[i + 1])/closes[i + 1]) * backTimeNvi);
+					    backTimeNvi = retVal[i];
 				    }
             	
 			    return retVal;
@@ -101,15 +101,15 @@ namespace PrireTec.Finance.Trading.Indicators
 			    // Same layout as negativeVolumeIndex, except that the index changes only when
 			    // volume rises.
 			    double [] retVal = new double [volumes.Length - 1];	
-			    double temp = volumes[volumes.Length - 1];		
+			    double backTimePvi = volumes[volumes.Length - 1];		
             
 			    for(int i = volumes.Length - 1 ; i-- > 0; )
 				    if(volumes[i]<=volumes[i+1])
-					    retVal[i] = temp;
+					    retVal[i] = backTimePvi;
 				    else
 				    {
-					    retVal[i] = temp + (((closes[i] - closes[i + 1])/closes[i + 1]) * temp);
-					    temp = retVal[i];
+					    retVal[i] = backTimePvi + (((closes[i] - closes[i + 1])/closes[i + 1]) * backTimePvi);
+					    backTimePvi = retVal[i];
 				    }
 				
 			    return retVal;
@@ -132,25 +132,25 @@ namespace PrireTec.Finance.Trading.Indicators
 				    if(volumes[i] < 0)
 					    throw new ArgumentException("An element of the volumes array is a strictly negative number.");
 
-			    // The oldest value is seeded into temp and is the last slot's value.
+			    // The oldest value is seeded into backTimeObv and is the last slot's value.
 			    double [] retVal = new double [volumes.Length];	
-			    double temp = volumes[volumes.Length - 1];			
-			    retVal[volumes.Length - 1] = temp;
+			    double backTimeObv = volumes[volumes.Length - 1];			
+			    retVal[volumes.Length - 1] = backTimeObv;
 
 			    for(int i = volumes.Length - 1 ; i-- > 0; )
 				    if(volumes[i] > volumes[i+1])
 				    {
 					    // Example: with volumes {30, 20} and a seed of 20, the result is 20 + 30 =
 					    // 50 in slot 0.
-					    retVal[i] = temp + volumes[i];
-					    temp = retVal[i];
+					    retVal[i] = backTimeObv + volumes[i];
+					    backTimeObv = retVal[i];
 				    }
 				    else if(volumes[i] < volumes[i+1])
 				    {
-					    retVal[i] = temp - volumes[i];
-					    temp = retVal[i];
+					    retVal[i] = backTimeObv - volumes[i];
+					    backTimeObv = retVal[i];
 				    }
-				    else retVal[i] = temp;
+				    else retVal[i] = backTimeObv;
             	
 			    return retVal;
 		    }		
