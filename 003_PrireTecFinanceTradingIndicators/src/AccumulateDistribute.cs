@@ -93,8 +93,7 @@ namespace PrireTec.Finance.Trading.Indicators
       for (int y=0; y<volume.Length; y++)
         totalVolume+=volume[y];
       // Example: maxHigh 12, minLow 8, volume 100 gives (12-8)*100/12 = 33.33.
-      double u = this.accumulationDistribution(maxHigh,minLow,totalVolume);
-      return u; 
+      return this.accumulationDistribution(maxHigh,minLow,totalVolume);
     }
 
     public virtual double accumulationDistributionChange(double yesterdaysValue, double todaysValue)
@@ -147,8 +146,7 @@ namespace PrireTec.Finance.Trading.Indicators
 	    
 	    // Returns the weighted average of the last 3 daily values minus that of the last 10,
 	    // both with the same smoothing factor.
-	    double val = (this.exponentiallyWeightedMovingAverage(ad3,smoothingFactor)-this.exponentiallyWeightedMovingAverage(ad10,smoothingFactor));
-    	return val;
+	    return (this.exponentiallyWeightedMovingAverage(ad3,smoothingFactor)-this.exponentiallyWeightedMovingAverage(ad10,smoothingFactor));
     }
 
     /// <summary>
@@ -187,8 +185,7 @@ namespace PrireTec.Finance.Trading.Indicators
         totalVolume += volume[i];
       }
       // Zero total volume, or empty arrays, give NaN.
-      double cmf = totalMoneyFlows/totalVolume;
-      return cmf; 
+      return totalMoneyFlows/totalVolume;
     }
 
     /// <summary>
@@ -206,7 +203,7 @@ namespace PrireTec.Finance.Trading.Indicators
       double val = 0;
       for (int i=0; i<timeSeries.Length; i++)
       {
-        val += (smoothingFactor*(double)System.Math.Pow((1-smoothingFactor),i)*timeSeries[(timeSeries.Length-1)-i]);
+        val += (smoothingFactor*System.Math.Pow((1-smoothingFactor),i)*timeSeries[(timeSeries.Length-1)-i]);
       }
       return (val);
   

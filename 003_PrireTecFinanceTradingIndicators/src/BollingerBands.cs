@@ -49,8 +49,7 @@ namespace PrireTec.Finance.Trading.Indicators{
         throw new System.ArgumentException("The number of standard deviations considered must be a positive number.");
       double smVal = this.simpleMovingAverage(historicalPrices);
       double stdDev = this.sampleStdDeviation(historicalPrices);
-      double lBand = smVal-(standardDeviationLevel*stdDev);
-      return lBand;
+      return smVal-(standardDeviationLevel*stdDev);
     }
 
     /// <summary>
@@ -64,8 +63,7 @@ namespace PrireTec.Finance.Trading.Indicators{
         throw new System.ArgumentException("The number of standard deviation shifts must be positive.");
       double smVal = this.simpleMovingAverage(historicalPrices);
       double stdDev = this.sampleStdDeviation(historicalPrices);
-      double hBand = smVal+(standardDeviationLevel*stdDev);
-      return hBand;
+      return smVal+(standardDeviationLevel*stdDev);
     }
 
     /// <summary>
@@ -109,8 +107,7 @@ namespace PrireTec.Finance.Trading.Indicators{
 
       for (i=0;i<aSet.Length;i++)
         addUp+=aSet[i];
-      double au = addUp/aSet.Length;
-      return au;
+      return addUp/aSet.Length;
     }
     
     public virtual double simpleMovingAverage (double[] historicalPrice)
@@ -120,8 +117,7 @@ namespace PrireTec.Finance.Trading.Indicators{
       double sum =0;
       for (int i=0;i<historicalPrice.Length;i++)
         sum+=historicalPrice[i];
-      double sma = sum/historicalPrice.Length;
-      return sma;
+      return sum/historicalPrice.Length;
     }
 
 

@@ -231,8 +231,7 @@ namespace PrireTec.Finance.Trading.Indicators {
       // Max of the three range terms. Example: high 12, low 10, previous close 9 gives max(2, 3,
       // 1) = 3, and previous close 13 gives max(2, 1, 3) = 3.
       double range1=System.Math.Max(todaysHigh-todaysLow, System.Math.Abs(todaysHigh-yesterdaysClose));
-      double range2=System.Math.Max(range1,System.Math.Abs(todaysLow-yesterdaysClose));
-      return range2;
+      return System.Math.Max(range1,System.Math.Abs(todaysLow-yesterdaysClose));
     }
     
     /// <summary>
@@ -332,9 +331,8 @@ namespace PrireTec.Finance.Trading.Indicators {
     /// </summary>
     public virtual double directionalMotion(double plusDirectionalMovement, double minusDirectionalMovement)
     {
-      double numerator = minusDirectionalMovement;
       double denominator = (plusDirectionalMovement+minusDirectionalMovement);
-      return (((plusDirectionalMovement-numerator)/denominator)*100);
+      return (((plusDirectionalMovement-minusDirectionalMovement)/denominator)*100);
     }
     
     /// <summary>

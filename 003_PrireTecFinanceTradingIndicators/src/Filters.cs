@@ -42,8 +42,7 @@ namespace PrireTec.Finance.Trading.Indicators
     /// </summary>
     public virtual double typicalPrice(double high, double low, double close)
     {
-      double typPrice=(high+low+close)/3;
-      return typPrice;
+      return (high+low+close)/3;
     }
     
     /// <summary>
@@ -51,8 +50,7 @@ namespace PrireTec.Finance.Trading.Indicators
     /// </summary>
     public virtual double medianPrice(double high,double low)
     {
-	    double medPrice=(high+low)/2;
-      return medPrice;
+      return (high+low)/2;
     }
 
   }

@@ -216,7 +216,7 @@ namespace PrireTec.Finance.Trading.Indicators
 			
 				// The first element is the seed, so nDay of 0 still returns prices[0] even though
 				// no elements are scanned.
-				double lowest = prices[0];;
+				double lowest = prices[0];
 			
 				for(int i = 1; i < nDay; i++)
 					if(prices[i] < lowest)
@@ -294,8 +294,8 @@ namespace PrireTec.Finance.Trading.Indicators
 			
 				double [] sma = simpleMovingAverage(prices, lengthOfMA);
 			
-				double sum1 = 0f;
-				double sum2 = 0f;
+				double sum1 = 0;
+				double sum2 = 0;
 				// Only the first sma.Length prices are compared, and price i is paired with the
 				// average of window i through i + lengthOfMA - 1.
 				for(int i = 0; i < sma.Length; i++)

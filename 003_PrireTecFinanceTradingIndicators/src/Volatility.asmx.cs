@@ -131,7 +131,6 @@ namespace PrireTec.Finance.Trading.Indicators
 		        public virtual double historicalEstimate(double [] assetPrices)
 		        {
 			        double sum = 0;
-			        double c;
 			        double av;
 
 			        double [] returnDuringithPeriod = new double[assetPrices.Length - 1];
@@ -153,9 +152,7 @@ namespace PrireTec.Finance.Trading.Indicators
 			        // Uses the sample standard deviation with an n - 1 divisor, e.g. returns {0.1,
 			        // -0.1} have a mean of 0 and give sqrt(0.02 / 1) ≈ 0.141. The result is not
 			        // annualised.
-			        c = Math.Sqrt(1/((double)returnDuringithPeriod.Length - 1)*sum1); 
-            
-			        return c;
+			        return Math.Sqrt(1/((double)returnDuringithPeriod.Length - 1)*sum1); 
 		        }
 
 		        public virtual double historicalEstimateStandardError(double numberOfDays, double volatilityEstimate)
