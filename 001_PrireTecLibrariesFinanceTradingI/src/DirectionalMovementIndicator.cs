@@ -217,9 +217,9 @@ namespace PrireTec.Libraries.Finance.Trading.Indicators {
 				if (yesterdaysClose < 0)
 					throw new ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
 					
-				double a = Math.Max(todaysHigh - todaysLow, Math.Abs(todaysHigh - yesterdaysClose));
+				double range = Math.Max(todaysHigh - todaysLow, Math.Abs(todaysHigh - yesterdaysClose));
 					
-				return Math.Max(a,Math.Abs(todaysLow - yesterdaysClose));
+				return Math.Max(range,Math.Abs(todaysLow - yesterdaysClose));
 			}
 			
 			/// <summary>

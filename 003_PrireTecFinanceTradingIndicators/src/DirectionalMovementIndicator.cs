@@ -230,8 +230,8 @@ namespace PrireTec.Finance.Trading.Indicators {
         throw new System.ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
       // Max of the three range terms. Example: high 12, low 10, previous close 9 gives max(2, 3,
       // 1) = 3, and previous close 13 gives max(2, 1, 3) = 3.
-      double range1=System.Math.Max(todaysHigh-todaysLow, System.Math.Abs(todaysHigh-yesterdaysClose));
-      return System.Math.Max(range1,System.Math.Abs(todaysLow-yesterdaysClose));
+      double range=System.Math.Max(todaysHigh-todaysLow, System.Math.Abs(todaysHigh-yesterdaysClose));
+      return System.Math.Max(range,System.Math.Abs(todaysLow-yesterdaysClose));
     }
     
     /// <summary>
@@ -297,9 +297,8 @@ namespace PrireTec.Finance.Trading.Indicators {
       if (yesterdaysClose<0)
         throw new System.ArgumentException("Yesterdays close (i.e. yesterdaysClose) must be a positive number.");
       double trueRangeVal=this.trueRange(todaysHigh,todaysLow,yesterdaysClose);
-      // The local name says positive, but it holds the minus movement.
-      double positiveDirectionalMovementVal=this.minusDirectionalMovement(todaysHigh,todaysLow,yesterdaysHigh,yesterdaysLow);
-      return positiveDirectionalMovementVal/trueRangeVal;
+      double minusDirectionalMovementVal=this.minusDirectionalMovement(todaysHigh,todaysLow,yesterdaysHigh,yesterdaysLow);
+      return minusDirectionalMovementVal/trueRangeVal;
     }
 
 

@@ -193,17 +193,17 @@ namespace PrireTec.Finance.Trading.Indicators
 				//---Make sure that the parameters are valid
 				validateMomentumStandardParameters (prices, nDay);
 
-				double [] temp = new double [nDay];
+				double [] arrayOfPeriod = new double [nDay];
 				double [] retVal = new double [prices.Length - nDay + 1];			
 			
 				for(int j = 0; j <= prices.Length - nDay; j++)
 				{
-					// temp is reused for every window, so it must be completely refilled before
+					// arrayOfPeriod is reused for every window, so it must be completely refilled before
 					// highest reads it.
 					for(int i = j ; i < j + nDay; i++ )
-						temp[i - j] = prices[i];
+						arrayOfPeriod[i - j] = prices[i];
 				
-					retVal[j] = highest (temp, nDay);
+					retVal[j] = highest (arrayOfPeriod, nDay);
 				}
 			
 				return retVal;
@@ -231,15 +231,15 @@ namespace PrireTec.Finance.Trading.Indicators
 				//---Make sure that the parameters are valid
 				validateMomentumStandardParameters (prices, nDay);
 
-				double [] temp = new double [nDay];
+				double [] arrayOfPeriod = new double [nDay];
 				double [] retVal = new double [prices.Length - nDay + 1];			
 			
 				for(int j = 0; j <= prices.Length - nDay; j++)
 				{
 					for(int i = j; i < j + nDay; i++ )
-						temp[i - j] = prices[i];
+						arrayOfPeriod[i - j] = prices[i];
 				
-					retVal[j] = lowest (temp, nDay);
+					retVal[j] = lowest (arrayOfPeriod, nDay);
 				}
 				return retVal;
 			} 
@@ -294,17 +294,17 @@ namespace PrireTec.Finance.Trading.Indicators
 			
 				double [] sma = simpleMovingAverage(prices, lengthOfMA);
 			
-				double sum1 = 0;
-				double sum2 = 0;
+				double plusDeviations = 0;
+				double minusDeviations = 0;
 				// Only the first sma.Length prices are compared, and price i is paired with the
 				// average of window i through i + lengthOfMA - 1.
 				for(int i = 0; i < sma.Length; i++)
 					if((prices[i] - sma[i]) > 0)
-						sum1 += prices[i] - sma[i];
+						plusDeviations += prices[i] - sma[i];
 					else			
-						sum2 += sma[i] - prices[i];
+						minusDeviations += sma[i] - prices[i];
 			
-				return (sum1/(sum1 + sum2)) * 100;
+				return (plusDeviations/(plusDeviations + minusDeviations)) * 100;
 			}
 		
 			private double [] simpleMovingAverage(double[] historicalValues, int lengthOfMA)

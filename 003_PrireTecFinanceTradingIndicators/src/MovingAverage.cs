@@ -133,11 +133,11 @@ namespace PrireTec.Finance.Trading.Indicators {
 				for (int i=0;i<historicalHigh.Length;i++) {
 					median[i] = (historicalHigh[i] + historicalLow[i]) / 2.0;
 				}
-				double tmp = 0;
+				double sum = 0;
 				for (int i=0;i<median.Length;i++) {
-					tmp += median[i];
+					sum += median[i];
 				}
-				return tmp / median.Length;
+				return sum / median.Length;
 			}
 
 
@@ -149,12 +149,12 @@ namespace PrireTec.Finance.Trading.Indicators {
 			public virtual double geometricMovingAverage (double[] historicalValue) {
 				if (historicalValue==null || historicalValue.Length==0)
 					throw new ArgumentException("The array historicalValue is empty.");
-				double p=0;
+				double sum=0;
 				for (int i=0;i<historicalValue.Length;i++) {
-					p += Math.Log(historicalValue[i]);
+					sum += Math.Log(historicalValue[i]);
 				}
 				// A negative element has no logarithm, so the result is NaN.
-				return Math.Exp(p/historicalValue.Length);
+				return Math.Exp(sum/historicalValue.Length);
 			}
 
 
@@ -188,21 +188,21 @@ namespace PrireTec.Finance.Trading.Indicators {
 				if (priceSeries==null || priceSeries.Length==0)
 					throw new ArgumentException("The priceSeries array is empty.");
 
-				double[] weight = new double[priceSeries.Length];
+				double[] weightedPriceSeries = new double[priceSeries.Length];
 				for (int i=0;i<priceSeries.Length;i++)
-					weight[i] = priceSeries[i] * (i+1);
+					weightedPriceSeries[i] = priceSeries[i] * (i+1);
 
 
-				double tmp=0;
+				double linearWeightedSum=0;
 				for (int i=0;i<priceSeries.Length;i++)
-					tmp += weight[i];
+					linearWeightedSum += weightedPriceSeries[i];
 	
 				int n=priceSeries.Length;
 				// The divisor is the sum of the weights 1..n, computed in double so that long
 				// series do not overflow.
-				double tmp2 = (n * (n+1.0)) / 2;
+				double weightSum = (n * (n+1.0)) / 2;
 	
-				return tmp/tmp2;
+				return linearWeightedSum/weightSum;
 				}
 
 
@@ -220,11 +220,11 @@ namespace PrireTec.Finance.Trading.Indicators {
 					if (smoothingFactor<0 || smoothingFactor>1)
 						throw new System.ArgumentException("The smoothing factor does not lie in the closed range [0.1].");
 		
-					double tmp=0;
+					double summation=0;
 					for (int i=0;i<timeSeries.Length;i++)
-						tmp += smoothingFactor * Math.Pow(1-smoothingFactor,i) * 
+						summation += smoothingFactor * Math.Pow(1-smoothingFactor,i) * 
 							timeSeries[timeSeries.Length-i-1];
-					return tmp;
+					return summation;
 				}
 
 				/// <summary>

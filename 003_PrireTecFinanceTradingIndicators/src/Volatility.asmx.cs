@@ -98,29 +98,29 @@ namespace PrireTec.Finance.Trading.Indicators
 			        * percentage change in the exponentially smoothed differential between high and low price over a 
 			        * specific period of time.
 			        */ 
-			        double [] temp1 = new double [highs.Length];
-			        // These sizes assume that validation has already passed: temp2 holds one value
-			        // per full moving-average window, and temp3 holds one value per window that
-			        // has another window noOfPeriods later. temp2 is replaced by the array built
+			        double [] intraDayDifferences = new double [highs.Length];
+			        // These sizes assume that validation has already passed: movingAverages holds one value
+			        // per full moving-average window, and chaikinIndices holds one value per window that
+			        // has another window noOfPeriods later. movingAverages is replaced by the array built
 			        // on the next lines, so its allocation here only serves to derive the length
-			        // of temp3.
-			        double [] temp2 = new double [temp1.Length - lengthOfMA + 1];
-			        double [] temp3 = new double [temp2.Length - noOfPeriods];
+			        // of chaikinIndices.
+			        double [] movingAverages = new double [intraDayDifferences.Length - lengthOfMA + 1];
+			        double [] chaikinIndices = new double [movingAverages.Length - noOfPeriods];
 		    
 			        // The range high minus low is not checked for sign, so a low above its high
 			        // gives a negative range.
 			        for(int i = 0; i < highs.Length; i++)
-				        temp1[i] = highs[i] - lows[i];
+				        intraDayDifferences[i] = highs[i] - lows[i];
 
-			        temp2 = exponentiallyMovingAverage (temp1, lengthOfMA);
+			        movingAverages = exponentiallyMovingAverage (intraDayDifferences, lengthOfMA);
 		    
-			        // The loop fills temp3 from its end. Each value compares average i1 against
+			        // The loop fills chaikinIndices from its end. Each value compares average i1 against
 			        // average i1 - noOfPeriods, e.g. averages 12 and 10 give 20 percent. A zero
 			        // earlier average produces Infinity or NaN.
-			        for(int i1 = temp2.Length - 1, i2 = temp3.Length - 1; i1 >= noOfPeriods; i1-- , i2--)
-				        temp3[i2] = ((temp2[i1] - temp2[i1 - noOfPeriods])/temp2[i1 - noOfPeriods]) * 100;	    
+			        for(int i1 = movingAverages.Length - 1, i2 = chaikinIndices.Length - 1; i1 >= noOfPeriods; i1-- , i2--)
+				        chaikinIndices[i2] = ((movingAverages[i1] - movingAverages[i1 - noOfPeriods])/movingAverages[i1 - noOfPeriods]) * 100;	    
 
-			        return temp3;
+			        return chaikinIndices;
 		        }
 		
 		        /// <summary>
@@ -145,14 +145,14 @@ namespace PrireTec.Finance.Trading.Indicators
 				        sum += returnDuringithPeriod[i];
 
 			        av = sum/returnDuringithPeriod.Length;
-			        double sum1 = 0;
+			        double sumOfSquares = 0;
 			        for(int j = 0; j < returnDuringithPeriod.Length; j++)
-				        sum1 +=  Math.Pow(returnDuringithPeriod[j] - av, 2);
+				        sumOfSquares +=  Math.Pow(returnDuringithPeriod[j] - av, 2);
 
 			        // Uses the sample standard deviation with an n - 1 divisor, e.g. returns {0.1,
 			        // -0.1} have a mean of 0 and give sqrt(0.02 / 1) ≈ 0.141. The result is not
 			        // annualised.
-			        return Math.Sqrt(1/((double)returnDuringithPeriod.Length - 1)*sum1); 
+			        return Math.Sqrt(1/((double)returnDuringithPeriod.Length - 1)*sumOfSquares); 
 		        }
 
 		        public virtual double historicalEstimateStandardError(double numberOfDays, double volatilityEstimate)
@@ -294,7 +294,7 @@ namespace PrireTec.Finance.Trading.Indicators
 			        if (noOfPeriods > lows.Length)
 				        throw new ArgumentException("The noOfPeriods value must not exceed the length of the highs or lows array");
 
-			        // This check guarantees that temp3 in chaikinVolatility has a non-negative
+			        // This check guarantees that chaikinIndices in chaikinVolatility has a non-negative
 			        // length. noOfPeriods equal to the number of averages is allowed and yields an
 			        // empty result.
 			        if(noOfPeriods > lows.Length - lengthOfMA + 1)
